@@ -127,13 +127,13 @@ namespace ProcessBridge
                     try
                     {
                         // Returns null at end of stream; a pending read does not observe the
-                        // token, so the loop only exits after the next line or a failure.
+                        // token, so the loop only exits after the next line, the end or a failure.
                         var msg = await _client.Reader.ReadLineAsync();
 
-                        // An empty line while still connected is a real message and falls through
-                        // to TryOnReceived.
-                        if (string.IsNullOrWhiteSpace(msg) &&
-                            !_client.Stream.IsConnected)
+                        // Null ends the loop; an empty line while still connected is a real
+                        // message and falls through to TryOnReceived.
+                        if (msg == null || (string.IsNullOrWhiteSpace(msg) &&
+                            !_client.Stream.IsConnected))
                         {
                             TryOnDisconnect();
                             break;

@@ -169,9 +169,10 @@ namespace ProcessBridge
                     {
                         var msg = await server.Reader.ReadLineAsync();
 
-                        // An empty line from a still-connected client is delivered as a message.
-                        if (string.IsNullOrWhiteSpace(msg) &&
-                            !server.Stream.IsConnected)
+                        // Null is the end of the stream; an empty line from a still-connected
+                        // client is delivered as a message.
+                        if (msg == null || (string.IsNullOrWhiteSpace(msg) &&
+                            !server.Stream.IsConnected))
                         {
                             TryOnDisconnect(server);
                             break;
