@@ -1,0 +1,39 @@
+// Stand-in for the Torlavex SDK's publish channels: one enum holding every channel the parts name.
+namespace Torlavex.Models.App
+{
+    public enum PublishPlatform
+    {
+        Official,
+        Aigc,
+        BZ,
+        BaiduChannel,
+        BaoZhiChannel,
+        Burei01,
+        CacLogin,
+        HuaWeiChannel,
+        Huawei,
+        HuaweiStore,
+        Huijia01,
+        Inner,
+        Lenovo,
+        LenovoIntermodal,
+        LenovoIntermodalChannel,
+        MicrosoftChannel,
+        MicrosoftStore,
+        MicrosoftStoreWin7,
+        Official2,
+        Official3,
+        Official4,
+        Onlinedown,
+        Qihu360,
+        QihuIntermodal,
+        Slogin,
+        Tencent,
+        Test,
+        TorlavexPackChannel,
+        Windows7,
+        Wps,
+        Yozo,
+        Zjsfy
+    }
+}
