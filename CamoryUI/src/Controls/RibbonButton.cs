@@ -1,0 +1,11 @@
+using System.Windows.Controls;
+
+namespace CamoryUI
+{
+    /// <summary>
+    /// A ribbon button.
+    /// </summary>
+    public class RibbonButton : Button
+    {
+    }
+}
