@@ -1,0 +1,32 @@
+using Microsoft.Extensions.Logging;
+
+namespace CamoryPDF.Extensions.Core
+{
+    /// <summary>
+    /// What the running program tells the parts: its name, the user's view settings, its host and
+    /// the loggers. The main program fills it at start.
+    /// </summary>
+    public class AppRuntime
+    {
+        #region 属性
+        public static AppRuntime Default { get; } = new AppRuntime();
+
+        public string AppName { get; set; } = "CamoryPDF";
+
+        public AppSettings Settings { get; } = new AppSettings();
+
+        public AppHost Host { get; } = new AppHost();
+
+        public ILoggerFactory LoggerFactory { get; set; } = new LoggerFactory();
+
+        public ILogger Logger => LoggerFactory.CreateLogger(AppName);
+        #endregion
+
+        #region 方法
+        public ILogger<T> CreateLogger<T>()
+        {
+            return LoggerFactory.CreateLogger<T>();
+        }
+        #endregion
+    }
+}

@@ -1,0 +1,37 @@
+using CamoryUI;
+using System.Linq;
+
+namespace CamoryPDF.ViewModels
+{
+    /// <summary>
+    /// The tab bar: the open tabs, the selected one, opening checks and closing.
+    /// </summary>
+    public class TabbarControlVm : UIVm
+    {
+        #region 属性
+        public TabItemCollection TabItems { get; } = new TabItemCollection();
+        #endregion
+
+        #region 方法
+        public bool TabIsOpened(string id)
+        {
+            return TabItems.Any(p => p.Id == id);
+        }
+
+        /// <summary>
+        /// Removes the tab and selects its neighbour when it was the selected one; null does
+        /// nothing.
+        /// </summary>
+        public void CloseTab(TabItemVm tabItem)
+        {
+            var index = TabItems.IndexOf(tabItem);
+            if (index < 0)
+                return;
+
+            TabItems.RemoveAt(index);
+            if (TabItems.SelectedItem == tabItem)
+                TabItems.SelectedItem = TabItems.ElementAtOrDefault(index) ?? TabItems.LastOrDefault();
+        }
+        #endregion
+    }
+}
