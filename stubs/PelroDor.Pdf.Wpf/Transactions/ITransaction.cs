@@ -1,0 +1,18 @@
+// Stand-in for the PelroDor WPF PDF viewer/editor control (not served): only the members 007 calls.
+using PelroDor.Pdf.Net;
+
+namespace PelroDor.Pdf.Wpf.Transactions
+{
+    /// <summary>
+    /// One undoable change of the document: Do makes it (again), Undo reverses it. ChangedPageIndexes are
+    /// the pages whose content it changes.
+    /// </summary>
+    public interface ITransaction
+    {
+        int[] ChangedPageIndexes { get; }
+
+        void Do(PdfDocument document);
+
+        void Undo(PdfDocument document);
+    }
+}
