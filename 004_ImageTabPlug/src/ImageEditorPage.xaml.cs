@@ -1,5 +1,4 @@
 using CamoryPDF.Extensions.Controls;
-using CamoryUI.Controls;
 using System.Windows;
 using System.Windows.Controls;
 
