@@ -19,8 +19,8 @@ namespace CamoryPDF.ViewModels
         }
 
         /// <summary>
-        /// Removes the tab and selects its neighbour when it was the selected one; null does
-        /// nothing.
+        /// Removes the tab, releases what its page opened, and selects its neighbour when it was the
+        /// selected one; null does nothing.
         /// </summary>
         public void CloseTab(TabItemVm tabItem)
         {
@@ -29,6 +29,7 @@ namespace CamoryPDF.ViewModels
                 return;
 
             TabItems.RemoveAt(index);
+            tabItem.Page?.PageVm?.Unload();
             if (TabItems.SelectedItem == tabItem)
                 TabItems.SelectedItem = TabItems.ElementAtOrDefault(index) ?? TabItems.LastOrDefault();
         }
