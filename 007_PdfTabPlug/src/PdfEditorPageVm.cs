@@ -3,7 +3,7 @@ using System.Runtime.InteropServices;
 using PelroDor.Pdf.Wpf.Transactions;
 using PdfTabPlug.Controls;
 using PdfTabPlug.Enums;
-using LantanexUI;
+using CamoryUI;
 using Microsoft.Extensions.Logging;
 using Microsoft.Win32;
 using PelroDor.Pdf;
@@ -17,10 +17,10 @@ using PelroDor.Pdf.Wpf.Extensions;
 using PelroDor.Pdf.Wpf.Models;
 using PdfPrint;
 using PdfTabPlug.PdfEditPlugs;
-using LantanexPDF.Extensions;
-using LantanexPDF.Extensions.Controls;
-using LantanexPDF.Extensions.Core;
-using LantanexPDF.ViewModels;
+using CamoryPDF.Extensions;
+using CamoryPDF.Extensions.Controls;
+using CamoryPDF.Extensions.Core;
+using CamoryPDF.ViewModels;
 using TorlaVex.AccountPay;
 using TorlaVex.AnalysisReport;
 using TorlaVex.Config;
@@ -503,7 +503,7 @@ namespace PdfTabPlug
         /// </summary>
         private void GlobalVm_PropertyChanged(object sender, PropertyChangedEventArgs e)
         {
-            if (e.PropertyName == nameof(LantanexPDF.ViewModels.GlobalVm.SelectPage))
+            if (e.PropertyName == nameof(CamoryPDF.ViewModels.GlobalVm.SelectPage))
             {
                 // 检查是否切换到工具箱标签
                 if (GlobalVm.Default.SelectPage?.ToolType == MainToolType.Tool)
@@ -1318,7 +1318,7 @@ namespace PdfTabPlug
 
                     if (index == 0)
                         ThumbnailVm.SelectedItem = ThumbnailVm.Items.FirstOrDefault();
-                    else if (index == ThumbnailVm.Items.Count - 1)
+                    else if (index == ThumbnailVm.Items.Count)
                         ThumbnailVm.SelectedItem = ThumbnailVm.Items.LastOrDefault();
                     else
                         ThumbnailVm.SelectedItem = ThumbnailVm.Items[index];
@@ -2107,10 +2107,10 @@ namespace PdfTabPlug
                 WindowStartupLocation = WindowStartupLocation.CenterScreen,
                 ShowInTaskbar = false
             };
-            translation.ShowDialog();
-
             var vm = translation.DataContext as FullTextTranslationViewModel;
             vm.FilePath = FileName;
+
+            translation.ShowDialog();
         }
 
         private void ScreenshotComparison()

@@ -13,5 +13,16 @@ namespace PdfTabPlug.Controls
             // Loads the XAML layout. Named elements are null before this call.
             InitializeComponent();
         }
+
+        /// <summary>
+        /// A tree view's selection can't be bound, so it is handed to the view model here.
+        /// </summary>
+        private void treeView_SelectedItemChanged(object sender, RoutedPropertyChangedEventArgs<object> e)
+        {
+            if (DataContext is BookmarkControlVm vm)
+            {
+                vm.SelectedItem = e.NewValue as BookmarkItem;
+            }
+        }
     }
 }

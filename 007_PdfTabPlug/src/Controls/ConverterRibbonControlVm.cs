@@ -22,11 +22,12 @@ namespace PdfTabPlug.Controls
             // An exception from creating the window is swallowed, leaving IsOpen unchanged.
             try
             {
-                CamoryPDF.Extensions.View.ConverterMainWindow window = new();
+                CamoryPDF.Extensions.View.ConverterMainWindow window = new() { ConvertType = type };
                 if (!IsOpen)
                 {
                     IsOpen = true;
                 }
+                window.Show();
             }
             catch
             {
