@@ -1,5 +1,6 @@
 using CamoryPDF.Extensions.Controls;
 using CamoryUI;
+using PdfTabPlug.PdfEditPlugs;
 using PelroDor.Pdf;
 using PelroDor.Pdf.Wpf.Controls;
 using PelroDor.Pdf.Wpf.Events;
@@ -30,7 +31,11 @@ namespace PdfTabPlug
 
         private async void PdfEditorPage_Loaded(object sender, RoutedEventArgs e)
         {
-
+            // The overlay plug-in is added once, however often the page is loaded again.
+            if (!pdfEditor.Plugins.OfType<GroundGlassPlugin>().Any())
+            {
+                pdfEditor.Plugins.Add(new GroundGlassPlugin());
+            }
         }
 
         /// <summary>
