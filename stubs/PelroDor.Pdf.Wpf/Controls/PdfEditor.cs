@@ -9,8 +9,10 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Collections.Specialized;
+using System.Linq;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
 
 namespace PelroDor.Pdf.Wpf.Controls
 {
@@ -22,6 +24,8 @@ namespace PelroDor.Pdf.Wpf.Controls
     {
         private readonly Stack<ITransaction> _undoStack = new Stack<ITransaction>();
         private readonly Stack<ITransaction> _redoStack = new Stack<ITransaction>();
+        private readonly CustomDrawLayer _overlayLayer = new CustomDrawLayer { Name = "OverlayLayer" };
+        private OverlayShape _previewOverlay;
 
         public static readonly DependencyProperty EditToolProperty = DependencyProperty.Register(
             nameof(EditTool), typeof(IEditTool), typeof(PdfEditor), new PropertyMetadata(null, OnEditToolChanged));
@@ -32,6 +36,8 @@ namespace PelroDor.Pdf.Wpf.Controls
         public PdfEditor()
         {
             Plugins.CollectionChanged += Plugins_CollectionChanged;
+            _overlayLayer.Rendering += OverlayLayer_Rendering;
+            Children.Add(_overlayLayer);
         }
 
         public event EventHandler CanUndoChanged;
@@ -55,6 +61,24 @@ namespace PelroDor.Pdf.Wpf.Controls
         }
 
         public ObservableCollection<PdfEditorPlugin> Plugins { get; } = new ObservableCollection<PdfEditorPlugin>();
+
+        /// <summary>
+        /// What the draw, note and image tools added over the pages; not written into the PDF.
+        /// </summary>
+        public List<OverlayShape> Overlays { get; } = new List<OverlayShape>();
+
+        /// <summary>
+        /// The shape a tool is drawing, shown until it is added or dropped.
+        /// </summary>
+        public OverlayShape PreviewOverlay
+        {
+            get => _previewOverlay;
+            set
+            {
+                _previewOverlay = value;
+                _overlayLayer.InvalidateVisual();
+            }
+        }
 
         public bool CanUndo => _undoStack.Count > 0;
 
@@ -87,6 +111,7 @@ namespace PelroDor.Pdf.Wpf.Controls
         /// </summary>
         protected override void OnDocumentChanged()
         {
+            Overlays.Clear();
             ClearHistory(_undoStack, CanUndoChanged);
             ClearHistory(_redoStack, CanRedoChanged);
         }
@@ -153,6 +178,49 @@ namespace PelroDor.Pdf.Wpf.Controls
         {
             EditTool?.OnPageContentChanged(new PageContentChangedEventArgs(transaction.ChangedPageIndexes));
             UpdateDocLayout();
+        }
+
+        private void OverlayLayer_Rendering(object sender, DrawingContext dc)
+        {
+            var shapes = PreviewOverlay == null ? Overlays : Overlays.Concat(new[] { PreviewOverlay });
+            foreach (var shape in shapes.Where(p => VisiblePageIndexList.Contains(p.PageIndex) && p.Points.Length > 1).ToList())
+            {
+                var points = shape.Points.Select(p => PageToClient(shape.PageIndex, p)).ToArray();
+                var pen = new Pen(new SolidColorBrush(shape.Stroke), shape.Width * Scale);
+                var fill = new SolidColorBrush(shape.Fill);
+                var rect = new Rect(points[0], points[1]);
+                switch (shape.Kind)
+                {
+                    case "Rect":
+                    case "Note":
+                        dc.DrawRectangle(fill, pen, rect);
+                        break;
+                    case "Ellipse":
+                        dc.DrawEllipse(fill, pen, new Point(rect.X + rect.Width / 2, rect.Y + rect.Height / 2), rect.Width / 2, rect.Height / 2);
+                        break;
+                    case "Image":
+                        dc.DrawImage(shape.Image, rect);
+                        break;
+                    default:
+                        for (int i = 1; i < points.Length; i++)
+                            dc.DrawLine(pen, points[i - 1], points[i]);
+                        if (shape.Kind == "Arrow")
+                            DrawArrowHead(dc, pen, points[0], points[1]);
+                        break;
+                }
+            }
+        }
+
+        private static void DrawArrowHead(DrawingContext dc, Pen pen, Point from, Point to)
+        {
+            var direction = from - to;
+            if (direction.Length == 0)
+                return;
+
+            direction.Normalize();
+            direction *= 6 + pen.Thickness * 3;
+            foreach (var angle in new[] { 30.0, -30.0 })
+                dc.DrawLine(pen, to, to + new RotateTransform(angle).Value.Transform(direction));
         }
 
         protected override void OnPageRendered(int pageIndex, Rect clientRect)

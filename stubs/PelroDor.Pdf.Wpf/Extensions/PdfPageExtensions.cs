@@ -3,7 +3,7 @@ using PelroDor.Pdf.Enums;
 using PelroDor.Pdf.Net;
 using System;
 using System.Drawing.Imaging;
-using System.Windows;
+using PixelFormat = System.Drawing.Imaging.PixelFormat;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 
