@@ -1,0 +1,9 @@
+namespace TorlaVex.Tool.Browsers.Statics
+{
+    /// <summary>
+    /// The namespace is named in using lines of the parts; it holds no code yet.
+    /// </summary>
+    internal static class NamespaceMarker
+    {
+    }
+}

@@ -1,0 +1,14 @@
+// Stand-in for the Torlavex SDK's created QR order.
+using System.Windows.Media;
+
+namespace Torlavex.AppBase.Pay
+{
+    public class QrcodeOrderResult
+    {
+        #region 属性
+        public string OrderId { get; set; }
+
+        public ImageSource QrcodeImage { get; set; }
+        #endregion
+    }
+}

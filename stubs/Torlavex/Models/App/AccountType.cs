@@ -1,0 +1,11 @@
+// Stand-in for the Torlavex SDK's account kinds.
+namespace Torlavex.Models.App
+{
+    public enum AccountType
+    {
+        Guest,
+        WxAli,
+        TorlavexDevice,
+        Wps2019
+    }
+}
