@@ -1,8 +1,8 @@
 using Torlavex.AppBase;
 using TorlaVex.AccountPay.ViewModel;
 using TorlaVex.Config;
-using TorlaVex.Models.App;
-using TorlaVex.Models.App.AppVersion;
+using Torlavex.Models.App;
+using Torlavex.Models.App.AppVersion;
 using TorlaVex.Tool.Browsers.Statics;
 using TorlaVex.Tool.Net;
 using TorlaVex.Tool.Utils;
