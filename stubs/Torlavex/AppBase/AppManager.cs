@@ -2,6 +2,7 @@
 using System.Threading.Tasks;
 using Torlavex.Analysis;
 using Torlavex.AppBase.Account;
+using Torlavex.AppBase.Data;
 using Torlavex.AppBase.Pay;
 using Torlavex.Common;
 using Torlavex.Models.App;
@@ -27,6 +28,8 @@ namespace Torlavex.AppBase
         public AccountManager Account => Ioc.Resolve<AccountManager>();
 
         public PaymentManager Payment => Ioc.Resolve<PaymentManager>();
+
+        public DataManager DataManager => Ioc.Resolve<DataManager>();
 
         public AnalysisManager Analysis { get; } = new AnalysisManager();
         #endregion

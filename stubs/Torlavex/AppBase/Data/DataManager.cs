@@ -3,5 +3,6 @@ namespace Torlavex.AppBase.Data
 {
     public class DataManager
     {
+        public LocalStore LocalStore { get; } = new LocalStore();
     }
 }
