@@ -136,6 +136,19 @@ namespace PdfPrint
         }
 
         /// <summary>
+        /// 清空列表
+        /// </summary>
+        protected override void ClearItems()
+        {
+            // A Reset carries no old items, so the items are removed one by one: each removal
+            // unhooks its item and updates the counts.
+            while (Count > 0)
+            {
+                RemoveAt(Count - 1);
+            }
+        }
+
+        /// <summary>
         /// 列表项属性发生改变事件
         /// </summary>
         /// <param name="sender"></param>

@@ -15,6 +15,9 @@ namespace PdfPrint
         public XBulkPrintWindow()
         {
             InitializeComponent();
+            // The view model closes the window and focuses the preview through these.
+            Vm.View = this;
+            Vm.CloseAction = Close;
         }
 
         public string Filter

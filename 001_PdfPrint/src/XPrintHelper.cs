@@ -2,7 +2,7 @@ using PdfPrint;
 using System;
 using System.IO;
 using System.Windows;
-using LantanexUI;
+using CamoryUI;
 
 namespace PdfPrint
 {
