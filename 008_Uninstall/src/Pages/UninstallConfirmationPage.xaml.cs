@@ -24,5 +24,10 @@ namespace Uninstall.Pages
 
         }
 
+        private void PickerBtn_Click(object sender, RoutedEventArgs e)
+        {
+            HandyControl.Controls.Dialog.Show<GetDiscountsPage>("MainWindow");
+        }
+
     }
 }

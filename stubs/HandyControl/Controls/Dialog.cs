@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Input;
+using HandyControl.Interactivity;
 
 namespace HandyControl.Controls
 {
@@ -48,6 +50,7 @@ namespace HandyControl.Controls
             }
 
             var dialog = new Dialog { Content = content };
+            dialog.CommandBindings.Add(new CommandBinding(ControlCommands.Close, (s, e) => dialog.Close()));
             dialog._window = new Window
             {
                 Content = dialog,
