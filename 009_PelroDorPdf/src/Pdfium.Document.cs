@@ -263,11 +263,11 @@ namespace PelroDor.Pdf
         }
 
         [HandleProcessCorruptedStateExceptions]
-        public static void FPDFAnnot_Close(IntPtr annot)
+        public static void FPDFPage_CloseAnnot(IntPtr annot)
         {
             using (Lock.SyncMT)
             {
-                try { FPDFAnnot_Close_native(annot); }
+                try { FPDFPage_CloseAnnot_native(annot); }
                 catch (AccessViolationException ex) { throw new FatalErrorException(ex); }
             }
         }

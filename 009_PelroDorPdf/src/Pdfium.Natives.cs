@@ -324,8 +324,8 @@ namespace PelroDor.Pdf
         [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFPage_RemoveAnnot")]
         private static extern bool FPDFPage_RemoveAnnot_native(IntPtr page, int index);
 
-        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFAnnot_Close")]
-        private static extern void FPDFAnnot_Close_native(IntPtr annot);
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFPage_CloseAnnot")]
+        private static extern void FPDFPage_CloseAnnot_native(IntPtr annot);
 
         [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFAnnot_GetSubtype")]
         private static extern AnnotationTypes FPDFAnnot_GetSubtype_native(IntPtr annot);

@@ -74,7 +74,7 @@ namespace PelroDor.Pdf.Net.Annotations
         public void RemoveAt(int index)
         {
             var annotation = _items[index];
-            Pdfium.FPDFAnnot_Close(annotation.Handle);
+            Pdfium.FPDFPage_CloseAnnot(annotation.Handle);
             annotation.Handle = IntPtr.Zero;
             _items.RemoveAt(index);
             if (!Pdfium.FPDFPage_RemoveAnnot(_page.Handle, index))
@@ -90,7 +90,7 @@ namespace PelroDor.Pdf.Net.Annotations
             foreach (var annotation in _items)
             {
                 if (annotation.Handle != IntPtr.Zero)
-                    Pdfium.FPDFAnnot_Close(annotation.Handle);
+                    Pdfium.FPDFPage_CloseAnnot(annotation.Handle);
                 annotation.Handle = IntPtr.Zero;
             }
         }
