@@ -12,6 +12,7 @@ namespace Examples
         {
             ["bridge"] = BridgeExample.Run,
             ["print-preview"] = PrintPreviewExample.Run,
+            ["pdf"] = PdfExample.Run,
         };
 
         private static int Main(string[] args)
