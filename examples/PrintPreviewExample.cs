@@ -4,6 +4,7 @@ using System.Drawing.Imaging;
 using System.Drawing.Printing;
 using System.IO;
 using PdfPrint;
+using PelroDor.Pdf;
 using PelroDor.Pdf.Net;
 
 namespace Examples
@@ -22,6 +23,7 @@ namespace Examples
                 return 2;
             }
             var output = args.Length > 3 ? args[3] : "preview.png";
+            Pdfium.FPDF_InitLibrary();
 
             using (var stream = File.OpenRead(args[0]))
             using (var pdf = PdfDocument.Load(stream, new PdfForms(), null, true))

@@ -6,6 +6,7 @@ using System.IO;
 using System.Linq;
 using System.Text;
 using PdfPrint;
+using PelroDor.Pdf;
 using PelroDor.Pdf.Net;
 using Xunit;
 
@@ -13,6 +14,13 @@ namespace Enterprise.Tests
 {
     public class PdfPrintTests
     {
+        #region 构造方法
+        static PdfPrintTests()
+        {
+            Pdfium.FPDF_InitLibrary();
+        }
+        #endregion
+
         #region 方法
         /// <summary>
         /// A PDF of 300 x 200 pt pages, each with "Page n" in 48 pt Helvetica at the top left.
@@ -172,7 +180,7 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// There is no printer here: each sheet is drawn into an image of the page's size.
+        /// Draws each sheet into an image of the page's size instead of spooling it to the queue.
         /// </summary>
         private class ImagePrintController : PrintController
         {

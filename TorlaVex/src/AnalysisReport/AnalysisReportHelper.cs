@@ -29,6 +29,11 @@ namespace TorlaVex.AnalysisReport
             Send("ConvertWindow_ButtonClick", new CustomEventParams { { "Window", window }, { "Button", button } });
         }
 
+        public static void ReportMainWinodw_ButtonClick(string button, string source)
+        {
+            Send("MainWindow_ButtonClick", new CustomEventParams { { "Button", button }, { "Source", source } });
+        }
+
         private static void Send(string eventName, CustomEventParams values)
         {
             AppManager.Current.Analysis.SendEvent(new CustomEventData { EventName = eventName, Params = values });
