@@ -34,6 +34,11 @@ namespace TorlaVex.AnalysisReport
             Send("ReadingEditor_ButtonClick", new CustomEventParams { { "Button", button }, { "Source", source } });
         }
 
+        public static void ReportMainWinodw_ButtonClick(string button, string source)
+        {
+            Send("MainWindow_ButtonClick", new CustomEventParams { { "Button", button }, { "Source", source } });
+        }
+
         private static void Send(string eventName, CustomEventParams values)
         {
             AppManager.Current.Analysis.SendEvent(new CustomEventData { EventName = eventName, Params = values });
