@@ -222,6 +222,61 @@ namespace PelroDor.Pdf
             }
         }
 
+        /// <summary>
+        /// The text of count characters from start_index of a text page.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        public static string FPDFText_GetText(IntPtr text_page, int start_index, int count)
+        {
+            using (Lock.SyncMT)
+            {
+                try
+                {
+                    var buffer = new byte[(Math.Max(0, count) + 1) * 2];
+                    var written = FPDFText_GetText_native(text_page, start_index, count, buffer);
+                    return written <= 1 ? "" : System.Text.Encoding.Unicode.GetString(buffer, 0, (written - 1) * 2);
+                }
+                catch (AccessViolationException ex) { throw new FatalErrorException(ex); }
+            }
+        }
+
+        /// <summary>
+        /// The index of the character at (x, y) in page space within the tolerances; -1 when none.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        public static int FPDFText_GetCharIndexAtPos(IntPtr text_page, double x, double y, double xTolerance, double yTolerance)
+        {
+            using (Lock.SyncMT)
+            {
+                try { return FPDFText_GetCharIndexAtPos_native(text_page, x, y, xTolerance, yTolerance); }
+                catch (AccessViolationException ex) { throw new FatalErrorException(ex); }
+            }
+        }
+
+        /// <summary>
+        /// Copies the pages of src_doc named by pagerange ("1,3,5-7", 1-based; null for all) into
+        /// dest_doc at index.
+        /// </summary>
+        [HandleProcessCorruptedStateExceptions]
+        public static bool FPDF_ImportPages(IntPtr dest_doc, IntPtr src_doc, string pagerange, int index)
+        {
+            using (Lock.SyncMT)
+            {
+                try { return FPDF_ImportPages_native(dest_doc, src_doc, pagerange, index); }
+                catch (AccessViolationException ex) { throw new FatalErrorException(ex); }
+            }
+        }
+
+        [HandleProcessCorruptedStateExceptions]
+        public static bool FPDFAnnot_GetColor(IntPtr annot, int colorType, out uint r, out uint g, out uint b, out uint a)
+        {
+            using (Lock.SyncMT)
+            {
+                try { return FPDFAnnot_GetColor_native(annot, colorType, out r, out g, out b, out a); }
+                catch (AccessViolationException ex) { throw new FatalErrorException(ex); }
+            }
+        }
+
         [HandleProcessCorruptedStateExceptions]
         public static int FPDFPage_GetAnnotCount(IntPtr page)
         {

@@ -312,6 +312,18 @@ namespace PelroDor.Pdf
         [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFText_GetRect")]
         private static extern bool FPDFText_GetRect_native(IntPtr text_page, int rect_index, out double left, out double top, out double right, out double bottom);
 
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFText_GetText")]
+        private static extern int FPDFText_GetText_native(IntPtr text_page, int start_index, int count, byte[] result);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFText_GetCharIndexAtPos")]
+        private static extern int FPDFText_GetCharIndexAtPos_native(IntPtr text_page, double x, double y, double xTolerance, double yTolerance);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDF_ImportPages")]
+        private static extern bool FPDF_ImportPages_native(IntPtr dest_doc, IntPtr src_doc, string pagerange, int index);
+
+        [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFAnnot_GetColor")]
+        private static extern bool FPDFAnnot_GetColor_native(IntPtr annot, int colorType, out uint r, out uint g, out uint b, out uint a);
+
         [DllImport("pdfium", CallingConvention = CallingConvention.Cdecl, EntryPoint = "FPDFPage_GetAnnotCount")]
         private static extern int FPDFPage_GetAnnotCount_native(IntPtr page);
 

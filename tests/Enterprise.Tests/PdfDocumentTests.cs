@@ -155,6 +155,7 @@ namespace Enterprise.Tests
                 Assert.Equal(AnnotationFlags.Print, markup.Flags);
                 Assert.Equal(rects.Length, markup.QuadPoints.Count);
                 Assert.Equal(rects[0].left, markup.QuadPoints[0].x1, 1);
+                Assert.Equal(Color.Yellow.ToArgb(), markup.Color.ToArgb());
                 annots.RemoveAt(0);
                 Assert.Equal(0, annots.Count);
                 Assert.Equal(0, Pdfium.FPDFPage_GetAnnotCount(saved.Pages[0].Handle));
@@ -172,6 +173,38 @@ namespace Enterprise.Tests
                 Assert.InRange(rect.bottom, 630, 660);
                 Assert.Empty(doc.Pages[0].FindText("hello", true, false));
                 Assert.Single(doc.Pages[1].FindText("again", false, false));
+            }
+        }
+
+        [Fact]
+        public void ImportPages_PutsADeletedPageBack()
+        {
+            var doc = Open("text.pdf");
+            var copy = PdfDocument.CreateNew(null);
+            copy.Pages.ImportPages(doc, "2", 0);
+            doc.Pages.DeleteAt(1);
+            doc.Pages.ImportPages(copy, "1", 1);
+            copy.Dispose();
+            using (var saved = SaveAndReopen(doc))
+            {
+                Assert.Equal(new[] { 612f, 400f }, saved.Pages.Select(p => p.Width));
+                Assert.Single(saved.Pages[1].FindText("again", false, false));
+            }
+        }
+
+        [Fact]
+        public void PageText_ByCharRangeAndAtAPoint()
+        {
+            using (var doc = Open("text.pdf"))
+            {
+                var page = doc.Pages[0];
+                var found = page.FindText("World", false, false).Single();
+                Assert.Equal("World", page.GetText(found.CharIndex, found.CharsCount));
+                var rect = Assert.Single(page.GetTextRects(found.CharIndex, found.CharsCount));
+                Assert.Equal(found.Rects[0].left, rect.left);
+                var index = page.GetCharIndexAtPos(rect.left + 1, (rect.top + rect.bottom) / 2, 2, 2);
+                Assert.Equal(found.CharIndex, index);
+                Assert.Equal(-1, page.GetCharIndexAtPos(5, 5, 1, 1));
             }
         }
     }

@@ -108,14 +108,7 @@ namespace PelroDor.Pdf.Net
                     {
                         var start = Pdfium.FPDFText_GetSchResultIndex(search);
                         var count = Pdfium.FPDFText_GetSchCount(search);
-                        var rects = new List<FS_RECTF>();
-                        var rectCount = Pdfium.FPDFText_CountRects(textPage, start, count);
-                        for (int i = 0; i < rectCount; i++)
-                        {
-                            Pdfium.FPDFText_GetRect(textPage, i, out var left, out var top, out var right, out var bottom);
-                            rects.Add(new FS_RECTF((float)left, (float)top, (float)right, (float)bottom));
-                        }
-                        found.Add(new PdfFoundText(PageIndex, start, count, rects.ToArray()));
+                        found.Add(new PdfFoundText(PageIndex, start, count, GetTextRects(textPage, start, count)));
                     }
                 }
                 finally
@@ -128,6 +121,57 @@ namespace PelroDor.Pdf.Net
                 Pdfium.FPDFText_ClosePage(textPage);
             }
             return found;
+        }
+
+        /// <summary>
+        /// The page text of count characters from charIndex.
+        /// </summary>
+        public string GetText(int charIndex, int count)
+        {
+            return ReadText(textPage => Pdfium.FPDFText_GetText(textPage, charIndex, count), "");
+        }
+
+        /// <summary>
+        /// The rectangles (page space) that count characters from charIndex cover, one a line.
+        /// </summary>
+        public FS_RECTF[] GetTextRects(int charIndex, int count)
+        {
+            return ReadText(textPage => GetTextRects(textPage, charIndex, count), new FS_RECTF[0]);
+        }
+
+        /// <summary>
+        /// The index of the character at the page point within the tolerances; -1 when none.
+        /// </summary>
+        public int GetCharIndexAtPos(float x, float y, float xTolerance, float yTolerance)
+        {
+            return ReadText(textPage => Pdfium.FPDFText_GetCharIndexAtPos(textPage, x, y, xTolerance, yTolerance), -1);
+        }
+
+        private T ReadText<T>(Func<IntPtr, T> read, T empty)
+        {
+            var textPage = Pdfium.FPDFText_LoadPage(Handle);
+            if (textPage == IntPtr.Zero)
+                return empty;
+            try
+            {
+                return read(textPage);
+            }
+            finally
+            {
+                Pdfium.FPDFText_ClosePage(textPage);
+            }
+        }
+
+        private static FS_RECTF[] GetTextRects(IntPtr textPage, int charIndex, int count)
+        {
+            var rects = new List<FS_RECTF>();
+            var rectCount = Pdfium.FPDFText_CountRects(textPage, charIndex, count);
+            for (int i = 0; i < rectCount; i++)
+            {
+                Pdfium.FPDFText_GetRect(textPage, i, out var left, out var top, out var right, out var bottom);
+                rects.Add(new FS_RECTF((float)left, (float)top, (float)right, (float)bottom));
+            }
+            return rects.ToArray();
         }
 
         /// <summary>

@@ -86,6 +86,25 @@ namespace PelroDor.Pdf.Net
         }
 
         /// <summary>
+        /// Copies the pages of source named by pageRange ("1,3,5-7", 1-based; null for all) in
+        /// before index.
+        /// </summary>
+        public void ImportPages(PdfDocument source, string pageRange, int index)
+        {
+            if (index < 0 || index > Count)
+                throw new ArgumentOutOfRangeException(nameof(index));
+            var oldCount = Count;
+            if (!Pdfium.FPDF_ImportPages(_document.Handle, source.Handle, pageRange, index))
+                throw Pdfium.ProcessLastError();
+            var added = Pdfium.FPDF_GetPageCount(_document.Handle) - oldCount;
+            for (int i = 0; i < added; i++)
+                _pages.Insert(index + i, new PdfPage(_document, index + i, IntPtr.Zero));
+            Renumber();
+            if (index <= _currentIndex && oldCount > 0)
+                _currentIndex += added;
+        }
+
+        /// <summary>
         /// Removes the page at index from the document.
         /// </summary>
         public void DeleteAt(int index)

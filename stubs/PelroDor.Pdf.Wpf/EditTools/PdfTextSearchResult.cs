@@ -26,7 +26,7 @@ namespace PelroDor.Pdf.Wpf.EditTools
             CharIndex = charIndex;
             CharCount = charCount;
             Rects = rects;
-            Text = document.Pages[pageIndex].Text.GetText(charIndex, charCount);
+            Text = document.Pages[pageIndex].GetText(charIndex, charCount);
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
@@ -80,10 +80,10 @@ namespace PelroDor.Pdf.Wpf.EditTools
                 && comparison != StringComparison.InvariantCultureIgnoreCase;
             for (int pageIndex = Math.Max(0, fromPage); pageIndex <= lastPage && pageIndex < document.Pages.Count; pageIndex++)
             {
-                var found = document.Pages[pageIndex].Text.Find(query, matchCase)
+                var found = document.Pages[pageIndex].FindText(query, matchCase, false)
                     .FirstOrDefault(p => pageIndex > fromPage || p.CharIndex >= fromChar);
                 if (found != null)
-                    return new PdfTextSearchResult(document, query, comparison, pageIndex, found.CharIndex, found.CharCount, found.Rects);
+                    return new PdfTextSearchResult(document, query, comparison, pageIndex, found.CharIndex, found.CharsCount, found.Rects);
             }
             return null;
         }

@@ -94,12 +94,12 @@ namespace PelroDor.Pdf.Wpf.EditTools
         private int CharIndexAt(int pageIndex, Point clientPoint)
         {
             var pagePoint = _pdfEditor.ClientToPage(pageIndex, clientPoint);
-            return _pdfEditor.Document.Pages[pageIndex].Text.GetCharIndexAtPos(pagePoint.X, pagePoint.Y, 10, 10);
+            return _pdfEditor.Document.Pages[pageIndex].GetCharIndexAtPos(pagePoint.X, pagePoint.Y, 10, 10);
         }
 
-        private PdfText SelectedPageText =>
+        private PdfPage SelectedPage =>
             _pdfEditor?.Document != null && _pageIndex >= 0 && _pageIndex < _pdfEditor.Document.Pages.Count && _anchorChar >= 0
-                ? _pdfEditor.Document.Pages[_pageIndex].Text
+                ? _pdfEditor.Document.Pages[_pageIndex]
                 : null;
 
         private int SelectionStart => Math.Min(_anchorChar, _focusChar);
@@ -108,17 +108,17 @@ namespace PelroDor.Pdf.Wpf.EditTools
 
         public string GetSelectedText()
         {
-            return SelectedPageText?.GetText(SelectionStart, SelectionCount) ?? string.Empty;
+            return SelectedPage?.GetText(SelectionStart, SelectionCount) ?? string.Empty;
         }
 
         public FS_RECTF[] GetSelectedTextHighlightFSRects()
         {
-            return SelectedPageText?.GetTextRects(SelectionStart, SelectionCount).ToArray() ?? new FS_RECTF[0];
+            return SelectedPage?.GetTextRects(SelectionStart, SelectionCount) ?? new FS_RECTF[0];
         }
 
         public PdfPage GetSelectedTextPage()
         {
-            return SelectedPageText == null ? null : _pdfEditor.Document.Pages[_pageIndex];
+            return SelectedPage;
         }
 
         public void ClearTextSelection()
@@ -178,7 +178,7 @@ namespace PelroDor.Pdf.Wpf.EditTools
             if (searchResult == null || document == null || searchResult.PageIndex >= document.Pages.Count)
                 return true;
 
-            return document.Pages[searchResult.PageIndex].Text.GetText(searchResult.CharIndex, searchResult.CharCount) != searchResult.Text;
+            return document.Pages[searchResult.PageIndex].GetText(searchResult.CharIndex, searchResult.CharCount) != searchResult.Text;
         }
 
         /// <summary>

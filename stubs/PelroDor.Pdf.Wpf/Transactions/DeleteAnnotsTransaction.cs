@@ -1,4 +1,5 @@
 // Stand-in for the PelroDor WPF PDF viewer/editor control (not served): only the members 007 calls.
+using PelroDor.Pdf.Enums;
 using PelroDor.Pdf.Net;
 using PelroDor.Pdf.Net.Annotations;
 using System.Collections.Generic;
@@ -39,7 +40,8 @@ namespace PelroDor.Pdf.Wpf.Transactions
                 if (annots[index] is PdfTextMarkupAnnotation markup)
                 {
                     var rects = PdfEx.GetQuadPointsRects(markup.QuadPoints).ToArray();
-                    _deletedMarkups.Insert(0, new TextMarkupTransaction(PageIndex, rects, markup.Color, markup is PdfUnderlineAnnotation));
+                    var color = new FS_COLOR(markup.Color.A, markup.Color.R, markup.Color.G, markup.Color.B);
+                    _deletedMarkups.Insert(0, new TextMarkupTransaction(PageIndex, rects, color, markup.Subtype == AnnotationTypes.Underline));
                 }
                 annots.RemoveAt(index);
             }

@@ -1,4 +1,5 @@
 // Stand-in for the PelroDor WPF PDF viewer/editor control (not served): only the members 007 calls.
+using PelroDor.Pdf.Enums;
 using PelroDor.Pdf.Net;
 
 namespace PelroDor.Pdf.Wpf.Transactions
@@ -28,11 +29,8 @@ namespace PelroDor.Pdf.Wpf.Transactions
 
         public void Do(PdfDocument document)
         {
-            var annots = document.Pages[PageIndex].Annots;
-            if (Underline)
-                annots.AddUnderline(Rects, Color);
-            else
-                annots.AddHighlight(Rects, Color);
+            document.Pages[PageIndex].Annots.AddTextMarkup(Underline ? AnnotationTypes.Underline : AnnotationTypes.Highlight, Rects,
+                System.Drawing.Color.FromArgb(Color.A, Color.R, Color.G, Color.B));
         }
 
         // The markup Do added is the page's last annotation.

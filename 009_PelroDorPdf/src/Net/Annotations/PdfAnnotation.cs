@@ -1,4 +1,5 @@
 using System;
+using System.Drawing;
 using PelroDor.Pdf.Enums;
 
 namespace PelroDor.Pdf.Net.Annotations
@@ -25,6 +26,13 @@ namespace PelroDor.Pdf.Net.Annotations
             get { return Pdfium.FPDFAnnot_GetFlags(Handle); }
             set { Pdfium.FPDFAnnot_SetFlags(Handle, value); }
         }
+
+        /// <summary>
+        /// The annotation's colour; Color.Empty when it has none.
+        /// </summary>
+        public Color Color => Pdfium.FPDFAnnot_GetColor(Handle, 0, out var r, out var g, out var b, out var a)
+            ? Color.FromArgb((int)a, (int)r, (int)g, (int)b)
+            : Color.Empty;
 
         /// <summary>
         /// The annotation's rectangle in page space.
