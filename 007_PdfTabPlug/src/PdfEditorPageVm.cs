@@ -126,7 +126,7 @@ namespace PdfTabPlug
                 }, MainToolType.Reader);
             // The format-converter ribbon is added only when this host answers the ping. A
             // PingException leaves it out. The ping runs synchronously inside the constructor.
-            string pingHost = "converter-service.example";
+            string pingHost = SettingConfig.ConverterHost;
 
             using (Ping pingSender = new Ping())
             {

@@ -51,6 +51,19 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Load_RetriesOnTheSameStreamAfterAWrongPassword()
+        {
+            // As the PDF tab's open helper does: the file copied into one stream, the password asked for again.
+            var stream = new MemoryStream();
+            using (var file = File.OpenRead(PdfiumLibrary.Data("secret.pdf")))
+                file.CopyTo(stream);
+            Assert.Throws<InvalidPasswordException>(() => PdfDocument.Load(stream, new PdfForms(), null, true));
+            Assert.Throws<InvalidPasswordException>(() => PdfDocument.Load(stream, new PdfForms(), "wrong", true));
+            using (var doc = PdfDocument.Load(stream, new PdfForms(), "secret", true))
+                Assert.Equal(1, doc.Pages.Count);
+        }
+
+        [Fact]
         public void Pages_GiveSizesAndFollowTheCurrentIndex()
         {
             using (var doc = Open("text.pdf"))

@@ -70,19 +70,20 @@ namespace PelroDor.Pdf.Net
         #region 方法
 
         /// <summary>
-        /// Opens a document from a stream. A wrong or missing password throws
-        /// InvalidPasswordException, a stream that is not a PDF BadFormatException.
+        /// Opens a document from a stream, read from its start. A wrong or missing password throws
+        /// InvalidPasswordException, a stream that is not a PDF BadFormatException; either way the
+        /// stream stays open for another try, and isDisposeStream disposes it once a document opens.
         /// </summary>
         public static PdfDocument Load(Stream stream, PdfForms forms, string password = null, bool isDisposeStream = false)
         {
             byte[] bytes;
             using (var memory = new MemoryStream())
             {
+                if (stream.CanSeek)
+                    stream.Position = 0;
                 stream.CopyTo(memory);
                 bytes = memory.ToArray();
             }
-            if (isDisposeStream)
-                stream.Dispose();
 
             var data = GCHandle.Alloc(bytes, GCHandleType.Pinned);
             var handle = Pdfium.FPDF_LoadMemDocument(bytes, bytes.Length, password);
@@ -91,6 +92,8 @@ namespace PelroDor.Pdf.Net
                 data.Free();
                 throw Pdfium.ProcessLastError();
             }
+            if (isDisposeStream)
+                stream.Dispose();
             return new PdfDocument(handle, forms, data);
         }
 

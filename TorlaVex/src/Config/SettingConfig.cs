@@ -19,6 +19,15 @@ namespace TorlaVex.Config
         public static string FilePath { get; set; } = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), AccountConfig.PackageName, "settings.ini");
 
+        /// <summary>
+        /// The host the PDF tab pings before it offers the format converter; this machine unless set.
+        /// </summary>
+        public static string ConverterHost
+        {
+            get => Get(nameof(ConverterHost)) ?? "127.0.0.1";
+            set => Set(nameof(ConverterHost), value);
+        }
+
         public static bool CopyViewNotRemind
         {
             get => Get(nameof(CopyViewNotRemind)) == bool.TrueString;
