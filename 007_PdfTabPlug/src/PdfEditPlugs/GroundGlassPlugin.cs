@@ -74,6 +74,8 @@ namespace PdfTabPlug.PdfEditPlugs
 
                     PdfPage pdfPage = _pdfEditor.Document.Pages[index];
                     var actualRect = _pdfEditor.CalcActualRect(index);
+                    // The frosted glass over the page, which keeps it unreadable until the user is VIP.
+                    e.DrawRectangle(new SolidColorBrush(Color.FromArgb(235, 245, 245, 245)), null, actualRect);
 
                 }
             }

@@ -38,10 +38,11 @@ namespace TorlaVex.Config
             Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), PackageName, "Translate"));
 
         /// <summary>
-        /// The sample PDF shipped beside the program, opened by the step guide.
+        /// The sample PDF shipped beside the program: the usage guide, whose opening starts the PDF
+        /// tab's step guide (it is known by this name).
         /// </summary>
         public static string SampleFilePath => Get(nameof(SampleFilePath),
-            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "Sample.pdf"));
+            Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Resources", "CAJ阅读编辑器使用说明.pdf"));
         #endregion
 
         #region 方法
