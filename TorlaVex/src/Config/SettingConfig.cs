@@ -42,6 +42,16 @@ namespace TorlaVex.Config
             get => Get(nameof(BdTranslateTokenCreatTime));
             set => Set(nameof(BdTranslateTokenCreatTime), value);
         }
+
+        /// <summary>
+        /// Base address of the translation service; point it at a replacement server to run
+        /// without the online one.
+        /// </summary>
+        public static string BdTranslateHost
+        {
+            get => Get(nameof(BdTranslateHost)) ?? "https://aip.baidubce.com";
+            set => Set(nameof(BdTranslateHost), value);
+        }
         #endregion
 
         #region 方法

@@ -8,8 +8,6 @@ using System.Linq;
 using System.Threading.Tasks;
 using TorlaVex.Config;
 using TorlaVex.Tool.Utils;
-using TorlaVex.Tool;
-using TorlaVex.Tool.Enums;
 using ScreenshotTranslation.Enums;
 
 namespace ScreenshotTranslation.Tools
@@ -23,9 +21,10 @@ namespace ScreenshotTranslation.Tools
         static readonly string APPID = "YOUR_APP_ID";
         static readonly string AK = "YOUR_API_KEY";
         static readonly string SK = "YOUR_SECRET_KEY";
-        static readonly string _url = "https://aip.baidubce.com/rpc/2.0/mt/v2/doc-translation/create?access_token=";
+        // Built from the setting on each call, so a changed base address takes effect at once.
+        static string _url => $"{SettingConfig.BdTranslateHost}/rpc/2.0/mt/v2/doc-translation/create?access_token=";
 
-        static readonly string query_url = "https://aip.baidubce.com/rpc/2.0/mt/v2/doc-translation/query?access_token=";
+        static string query_url => $"{SettingConfig.BdTranslateHost}/rpc/2.0/mt/v2/doc-translation/query?access_token=";
 
         /// <summary>
         /// Returns true with the download link of the first output file, or false with a message.
@@ -150,11 +149,9 @@ namespace ScreenshotTranslation.Tools
         {
             try
             {
-                // A newly fetched token is returned but not written to SettingConfig here. Unless
-                // it is stored elsewhere, every call fetches a new one.
                 if (CheckTokenInvalid())
                 {
-                    var client = new RestClient($"https://aip.baidubce.com/oauth/2.0/token?client_id={AK}&client_secret={SK}&grant_type=client_credentials");
+                    var client = new RestClient($"{SettingConfig.BdTranslateHost}/oauth/2.0/token?client_id={AK}&client_secret={SK}&grant_type=client_credentials");
                     client.Timeout = -1;
                     var request = new RestRequest(Method.POST);
                     request.AddHeader("Content-Type", "application/json");
@@ -172,6 +169,9 @@ namespace ScreenshotTranslation.Tools
                             return Tuple.Create(false, $"{jsonObj["error"]}:{jsonObj["error_description"]}");
                         }
                         string accessToken = jsonObj["access_token"].ToString();
+                        // Stored so that later calls reuse it until CheckTokenInvalid says it expired.
+                        SettingConfig.BdTranslateToken = accessToken;
+                        SettingConfig.BdTranslateTokenCreatTime = DateTime.Now.ToString("yyyy-MM-dd HH:mm:ss");
                         return Tuple.Create(true, accessToken);
                     }
                     else

@@ -1,8 +1,6 @@
 using GalaSoft.MvvmLight;
 using GalaSoft.MvvmLight.Command;
 using TorlaVex.Config;
-using TorlaVex.Tool;
-using TorlaVex.Tool.Enums;
 using TorlaVex.Tool.Utils;
 using Newtonsoft.Json;
 using RestSharp;
@@ -200,30 +198,30 @@ namespace ScreenshotTranslation.ViewModel
             {
                 var tempModel = new List<TranslateLanguageModel>()
                 {
-                    new TranslateLanguageModel(){Language=TranslateLanguage.EN,LanguageDesc=LantanexUI.CUI.GetLang("Translation_English")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.CH,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Chinese")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.JP,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Japanese")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.KOR,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Korean")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.PT,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Portuguese")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.FRA,LanguageDesc=LantanexUI.CUI.GetLang("Translation_French")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.DE,LanguageDesc=LantanexUI.CUI.GetLang("Translation_German")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.IT,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Italian")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.SPA,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Spanish")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.RU,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Russian")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.NL,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Dutch")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.MAL,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Malay")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.DAN,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Danish")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.SWE,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Swedish")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.IDN,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Indonesian")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.PL,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Polish")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.ROM,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Romanian")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.EL,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Greek")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.TR,LanguageDesc=LantanexUI.CUI.GetLang("Translation_English")},
-                    new TranslateLanguageModel(){Language=TranslateLanguage.HU,LanguageDesc=LantanexUI.CUI.GetLang("Translation_Hungarian")}
+                    new TranslateLanguageModel(){Language=TranslateLanguage.EN,LanguageDesc=CamoryUI.CUI.GetLang("Translation_English")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.CH,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Chinese")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.JP,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Japanese")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.KOR,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Korean")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.PT,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Portuguese")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.FRA,LanguageDesc=CamoryUI.CUI.GetLang("Translation_French")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.DE,LanguageDesc=CamoryUI.CUI.GetLang("Translation_German")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.IT,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Italian")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.SPA,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Spanish")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.RU,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Russian")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.NL,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Dutch")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.MAL,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Malay")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.DAN,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Danish")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.SWE,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Swedish")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.IDN,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Indonesian")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.PL,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Polish")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.ROM,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Romanian")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.EL,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Greek")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.TR,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Turkish")},
+                    new TranslateLanguageModel(){Language=TranslateLanguage.HU,LanguageDesc=CamoryUI.CUI.GetLang("Translation_Hungarian")}
                 };
                 // AUTO appears only in the source list. The target list gets the same 20 models
                 // after it, with no AUTO.
-                this.FormLanguage.Add(new TranslateLanguageModel() { Language = TranslateLanguage.AUTO, LanguageDesc = LantanexUI.CUI.GetLang("Translation_AutomaticDetection") });
+                this.FormLanguage.Add(new TranslateLanguageModel() { Language = TranslateLanguage.AUTO, LanguageDesc = CamoryUI.CUI.GetLang("Translation_AutomaticDetection") });
                 // Both lists hold the same model instances, so the selected item in each list
                 // refers to the same object.
                 foreach (var item in tempModel)
@@ -256,10 +254,10 @@ namespace ScreenshotTranslation.ViewModel
             switch (CurrentIdentifyType)
             {
                 case IdentifyType.OCR_Normal:
-                    WinTitle = LantanexUI.CUI.GetLang("TextExtraction");
+                    WinTitle = CamoryUI.CUI.GetLang("TextExtraction");
                     break;
                 case IdentifyType.OCR_Translate:
-                    WinTitle = LantanexUI.CUI.GetLang("ImageTranslation");
+                    WinTitle = CamoryUI.CUI.GetLang("ImageTranslation");
                     break;
                 default:
                     break;
@@ -311,7 +309,7 @@ namespace ScreenshotTranslation.ViewModel
             else
             {
                 Clipboard.SetText(ResultText);
-                LantanexUI.CUI.ShowMessageBox("复制成功！");
+                CamoryUI.CUI.ShowMessageBox("复制成功！");
             }
         }
 
@@ -338,7 +336,7 @@ namespace ScreenshotTranslation.ViewModel
                 {
                     var savePath = dialog.FileName;
                     File.WriteAllText(savePath, ResultText);
-                    LantanexUI.CUI.ShowMessageBox("导出成功！");
+                    CamoryUI.CUI.ShowMessageBox("导出成功！");
                 }
             }
 
@@ -376,7 +374,7 @@ namespace ScreenshotTranslation.ViewModel
             {
                 if (OcrImage == null)
                 {
-                    LantanexUI.CUI.ShowNoticeMessageBox("请先选择图片！");
+                    CamoryUI.CUI.ShowNoticeMessageBox("请先选择图片！");
                     return;
                 }
 

@@ -448,6 +448,7 @@ namespace Screenshots.Windows
             {
                 if (e.ButtonState == MouseButtonState.Pressed)
                 {
+                    _cancellationTokenSource = new CancellationTokenSource();
                     try
                     {
                         // StartNew with an async lambda returns when the first await is reached,
@@ -472,7 +473,7 @@ namespace Screenshots.Windows
 
                                 }
                             }
-                        }, _cancellationTokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.Current);
+                        }, _cancellationTokenSource.Token, TaskCreationOptions.LongRunning, TaskScheduler.FromCurrentSynchronizationContext());
                     }
                     catch (OperationCanceledException)
                     {
@@ -482,7 +483,7 @@ namespace Screenshots.Windows
                 }
                 else if(e.ButtonState == MouseButtonState.Released)
                 {
-                    
+                    _cancellationTokenSource?.Cancel();
                 }
             }
         }

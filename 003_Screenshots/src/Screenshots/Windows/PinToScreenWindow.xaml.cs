@@ -33,6 +33,7 @@ namespace Screenshots.Windows
             InitializeComponent();
 
             _bitmapSource = bitmapSource;
+            _rect = rect;
             _hWnd = WindowHelper.GetHandle(this);
 
             Top = rect.Top - this.BorderThickness.Top;

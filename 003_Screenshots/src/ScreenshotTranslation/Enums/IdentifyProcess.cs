@@ -1,0 +1,10 @@
+namespace ScreenshotTranslation.Enums
+{
+    public enum IdentifyProcess
+    {
+        None,
+        Identifying,
+        IdentifySucceed,
+        IdentifyFail
+    }
+}
