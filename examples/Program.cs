@@ -11,6 +11,8 @@ namespace Examples
         private static readonly Dictionary<string, Func<string[], int>> _commands = new Dictionary<string, Func<string[], int>>
         {
             ["bridge"] = BridgeExample.Run,
+            ["print-preview"] = PrintPreviewExample.Run,
+            ["pdf"] = PdfExample.Run,
         };
 
         private static int Main(string[] args)
