@@ -13,6 +13,7 @@ namespace Examples
             ["bridge"] = BridgeExample.Run,
             ["print-preview"] = PrintPreviewExample.Run,
             ["pdf"] = PdfExample.Run,
+            ["translate"] = TranslateExample.Run,
         };
 
         private static int Main(string[] args)

@@ -34,6 +34,19 @@ namespace TorlaVex.AnalysisReport
             Send("MainWindow_ButtonClick", new CustomEventParams { { "Button", button }, { "Source", source } });
         }
 
+        public static void Report_IdentifyTranslation(string window, string button, string result = "", string reason = "", string other = "")
+        {
+            Send("IdentifyTranslation", new CustomEventParams { { "Window", window }, { "Button", button }, { "Result", result }, { "Reason", reason }, { "Other", other } });
+        }
+
+        /// <summary>
+        /// A stage of one recognition: "2" when it starts, "3" when it ends.
+        /// </summary>
+        public static void Report_IdentifyTranslationProcess(string type, string stage)
+        {
+            Send("IdentifyTranslationProcess", new CustomEventParams { { "Type", type }, { "Stage", stage } });
+        }
+
         private static void Send(string eventName, CustomEventParams values)
         {
             AppManager.Current.Analysis.SendEvent(new CustomEventData { EventName = eventName, Params = values });

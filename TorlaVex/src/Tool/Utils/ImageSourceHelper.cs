@@ -41,6 +41,20 @@ namespace TorlaVex.Tool.Utils
                 return image;
             }
         }
+
+        /// <summary>
+        /// Writes the image as a JPEG file, creating its folder when missing.
+        /// </summary>
+        public static void SaveImageSourceAsJpeg(ImageSource image, string path)
+        {
+            Directory.CreateDirectory(Path.GetDirectoryName(path));
+            var encoder = new JpegBitmapEncoder();
+            encoder.Frames.Add(BitmapFrame.Create((BitmapSource)image));
+            using (var stream = new FileStream(path, FileMode.Create))
+            {
+                encoder.Save(stream);
+            }
+        }
         #endregion
     }
 }
