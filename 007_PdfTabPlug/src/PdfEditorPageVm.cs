@@ -28,6 +28,7 @@ using TorlaVex.Tool.Enums;
 using Torlavex.AppBase;
 using PdfTabPlug.Service;
 using PdfTabPlug.StepGuideControl;
+using ScreenshotTranslation.Enums;
 using ScreenshotTranslation.Manager;
 using ScreenshotTranslation.View;
 using ScreenshotTranslation.ViewModel;
