@@ -10,6 +10,7 @@ using System.IO;
 using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
+using TorlaVex.Tool.Enums;
 
 namespace CytaNia
 {
@@ -21,7 +22,7 @@ namespace CytaNia
         /// This executable name is appended to the registry Path folder both when validating
         /// candidates and when building the final path.
         /// </summary>
-        private string EdittorExeName = "LantanexPDF";
+        private string EdittorExeName = "CamoryPDF";
 
         public static readonly string PackageChannel = "YS2345A";
 
