@@ -11,6 +11,7 @@ namespace Examples
         private static readonly Dictionary<string, Func<string[], int>> _commands = new Dictionary<string, Func<string[], int>>
         {
             ["bridge"] = BridgeExample.Run,
+            ["cytania"] = CytaniaExample.Run,
         };
 
         private static int Main(string[] args)
