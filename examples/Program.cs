@@ -12,6 +12,8 @@ namespace Examples
         {
             ["bridge"] = BridgeExample.Run,
             ["cytania"] = CytaniaExample.Run,
+            ["print-preview"] = PrintPreviewExample.Run,
+            ["pdf"] = PdfExample.Run,
         };
 
         private static int Main(string[] args)
