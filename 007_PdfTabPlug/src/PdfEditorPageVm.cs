@@ -2136,10 +2136,10 @@ namespace PdfTabPlug
                 case ScreenshotUsage.Contrast:
                     break;
                 case ScreenshotUsage.OCRExtraction:
-                    OcrWindowManager.Instance.OpenOcrWindow(source, IdentifyType.ScreenshotOCR);
+                    OcrWindowManager.Instance.OpenOcrWindow(source, IdentifyType.OCR_Normal);
                     break;
                 case ScreenshotUsage.TextTranslation:
-                    OcrWindowManager.Instance.OpenOcrWindow(source, IdentifyType.ScreenshotTranslation);
+                    OcrWindowManager.Instance.OpenOcrWindow(source, IdentifyType.OCR_Translate);
                     break;
             }
         }
