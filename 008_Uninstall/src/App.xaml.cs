@@ -62,7 +62,9 @@ namespace Uninstall
                 }
 
                 // This mode always shuts down without showing any page, whether or not the
-                // registry write succeeded.
+                // registry write succeeded. StartupUri is cleared, as WPF would still open the
+                // main window after OnStartup even with a shutdown pending.
+                StartupUri = null;
                 Shutdown();
             }
             else
