@@ -1387,6 +1387,9 @@ namespace PdfTabPlug
 
         public ICommand InsertImageCommand => EnsureCommand(InsertImage);
 
+        // Text edit and draw hand their mode here on every click: again leaves text edit, or reopens the shape picker.
+        public ICommand SelectEditModeCommand => EnsureCommand<EditMode>(p => EditMode = p);
+
         private EditMode _editMode = EditMode.Select;
 
         public EditMode EditMode
@@ -2060,6 +2063,11 @@ namespace PdfTabPlug
         public string SidebarButtonGroup { get; }
 
         public string RightSidebarButtonGroup { get; }
+
+        // The side-panel buttons hand their panel here on every click, so a second click closes it.
+        public ICommand SelectSidebarCommand => EnsureCommand<SidebarTypes>(p => Sidebar = p);
+
+        public ICommand SelectRightSidebarCommand => EnsureCommand<RightSidebarTypes>(p => RightSidebar = p);
 
         public void OpenSearchSidebar()
         {

@@ -28,9 +28,11 @@ namespace CamoryPDF.ViewModels
             if (index < 0)
                 return;
 
+            // Read before the removal: the tab bar's bound selection turns null as the item goes.
+            var wasSelected = TabItems.SelectedItem == tabItem;
             TabItems.RemoveAt(index);
             tabItem.Page?.PageVm?.Unload();
-            if (TabItems.SelectedItem == tabItem)
+            if (wasSelected)
                 TabItems.SelectedItem = TabItems.ElementAtOrDefault(index) ?? TabItems.LastOrDefault();
         }
         #endregion
