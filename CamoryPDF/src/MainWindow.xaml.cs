@@ -53,11 +53,13 @@ namespace CamoryPDF
                 return;
             }
 
+            // The tab is in the bar before its page loads: a page whose loading is given up (a
+            // cancelled password) closes its own tab.
             var page = plug.LoadPage(args);
-            page.LoadPageVm(plug, args);
             var item = new TabItemVm { Id = id, Page = page };
             tabbar.TabItems.Add(item);
             tabbar.TabItems.SelectedItem = item;
+            page.LoadPageVm(plug, args);
         }
 
         private void Open_Click(object sender, RoutedEventArgs e)
