@@ -58,8 +58,9 @@ namespace CamoryPDF
             var page = plug.LoadPage(args);
             var item = new TabItemVm { Id = id, Page = page };
             tabbar.TabItems.Add(item);
-            tabbar.TabItems.SelectedItem = item;
             page.LoadPageVm(plug, args);
+            if (tabbar.TabItems.Contains(item))
+                tabbar.TabItems.SelectedItem = item;
         }
 
         private void Open_Click(object sender, RoutedEventArgs e)
