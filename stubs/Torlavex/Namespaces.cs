@@ -1,5 +1,5 @@
-// Namespaces of the Torlavex SDK that the parts name only in using lines; each holds one marker type
-// so that those lines compile.
+// Stand-in for the Torlavex SDK's namespaces that the parts name only in using lines; each holds one
+// marker type so that those lines compile.
 namespace Torlavex.UI.Widget
 {
     internal static class NamespaceMarker

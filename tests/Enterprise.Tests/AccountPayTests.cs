@@ -14,6 +14,8 @@ namespace Enterprise.Tests
     // The goods window view models (VipProductsViewModel, UninstallRetentionVm, ...) and
     // AccountHelper.InitDataSource name WPF types (the goods Window, ImageSource, the views), so
     // they don't load under Mono; PayHelper and the prompt's view model do.
+    // SettingConfig and the signed-in account are static: shared with the other settings tests.
+    [Collection("SettingConfig")]
     public class AccountPayTests
     {
         [Fact]

@@ -11,6 +11,8 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
+    // Mono's registry (MONO_REGISTRY_PATH, read once per process) is shared with UninstallTests.
+    [Collection("Registry")]
     public class CytaNiaTests : IDisposable
     {
         private const string UninstallKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\{8F0DD313-F910-49BD-AE83-7949B805783A}";

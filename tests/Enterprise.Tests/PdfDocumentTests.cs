@@ -11,11 +11,30 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
+    /// <summary>
+    /// pdfium initialised once for every test that opens a PDF, and the test PDFs of Data/.
+    /// </summary>
+    internal static class PdfiumLibrary
+    {
+        static PdfiumLibrary()
+        {
+            Pdfium.FPDF_InitLibrary();
+        }
+
+        /// <summary>
+        /// The path of a test PDF, with pdfium initialised.
+        /// </summary>
+        public static string Data(string name)
+        {
+            return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Data", name);
+        }
+    }
+
     public class PdfDocumentTests
     {
-        private static PdfDocument Open(string name, string password = null)
+        private static PdfDocument Open(string name)
         {
-            return PdfDocument.Load(File.OpenRead(PdfiumLibrary.Data(name)), new PdfForms(), password, true);
+            return PdfDocument.Load(File.OpenRead(PdfiumLibrary.Data(name)), new PdfForms(), null, true);
         }
 
         private static PdfDocument SaveAndReopen(PdfDocument doc)
@@ -42,15 +61,6 @@ namespace Enterprise.Tests
         }
 
         [Fact]
-        public void Load_OpensWithTheRightPasswordOnly()
-        {
-            using (var doc = Open("secret.pdf", "secret"))
-                Assert.Equal(1, doc.Pages.Count);
-            Assert.Throws<InvalidPasswordException>(() => Open("secret.pdf", "wrong"));
-            Assert.Throws<BadFormatException>(() => PdfDocument.Load(new MemoryStream(new byte[] { 1, 2, 3, 4 }), new PdfForms(), null, true));
-        }
-
-        [Fact]
         public void Load_RetriesOnTheSameStreamAfterAWrongPassword()
         {
             // As the PDF tab's open helper does: the file copied into one stream, the password asked for again.
@@ -61,6 +71,7 @@ namespace Enterprise.Tests
             Assert.Throws<InvalidPasswordException>(() => PdfDocument.Load(stream, new PdfForms(), "wrong", true));
             using (var doc = PdfDocument.Load(stream, new PdfForms(), "secret", true))
                 Assert.Equal(1, doc.Pages.Count);
+            Assert.Throws<BadFormatException>(() => PdfDocument.Load(new MemoryStream(new byte[] { 1, 2, 3, 4 }), new PdfForms(), null, true));
         }
 
         [Fact]

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Concurrent;
+using System.Linq;
 using System.Threading;
 using System.Threading.Tasks;
 using ProcessBridge;
@@ -14,31 +15,6 @@ namespace Enterprise.Tests
         private static async Task<string> Next(BlockingCollection<string> lines)
         {
             return await Task.Run(() => lines.TryTake(out var line, 10000) ? line : throw new TimeoutException());
-        }
-
-        [Fact]
-        public async Task LineTravelsEachWay()
-        {
-            var server = new BridgeServer { Address = NewPipeName() };
-            var client = new BridgeClient { Address = server.Address };
-            var atServer = new BlockingCollection<string>();
-            var atClient = new BlockingCollection<string>();
-            server.Received += (s, e) => atServer.Add(e.Message);
-            client.Received += (s, e) => atClient.Add(e.Message);
-            server.Start();
-            try
-            {
-                await client.ConnectAsync();
-                await client.SendAsync("hello server");
-                Assert.Equal("hello server", await Next(atServer));
-                await server.SendAsync("hello client");
-                Assert.Equal("hello client", await Next(atClient));
-            }
-            finally
-            {
-                client.Disconnect();
-                server.Stop();
-            }
         }
 
         [Fact]
@@ -61,8 +37,7 @@ namespace Enterprise.Tests
                 // A line from each proves both connections are registered before the broadcast.
                 await first.SendAsync("1");
                 await second.SendAsync("2");
-                await Next(atServer);
-                await Next(atServer);
+                Assert.Equal(new[] { "1", "2" }, new[] { await Next(atServer), await Next(atServer) }.OrderBy(m => m));
                 await server.SendAsync("all");
                 Assert.Equal("all", await Next(atFirst));
                 Assert.Equal("all", await Next(atSecond));

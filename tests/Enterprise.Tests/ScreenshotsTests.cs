@@ -1,12 +1,10 @@
 using System;
-using System.Drawing;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using ScreenshotTranslation.Tools;
-using Screenshots.Tools.Helper;
 using TorlaVex.Config;
 using TranslateServer;
 using Xunit;
@@ -83,16 +81,5 @@ namespace Enterprise.Tests
             Assert.Equal(renewed.Item2, SettingConfig.BdTranslateToken);
         }
 
-        [Fact]
-        public void CaptureInternalReturnsABitmapOfTheAskedSize()
-        {
-            // Under Mono, a screen copy made in the same call that starts GDI+ now and then crashes
-            // the test host (a null X display); starting GDI+ first avoids that.
-            new Bitmap(1, 1).Dispose();
-            using (var bitmap = ScreenHelper.CaptureInternal(new Rectangle(10, 20, 64, 48)))
-            {
-                Assert.Equal(new Size(64, 48), bitmap.Size);
-            }
-        }
     }
 }

@@ -17,6 +17,8 @@ using Xunit;
 
 namespace Enterprise.Tests
 {
+    // Mono's registry (MONO_REGISTRY_PATH, read once per process) is shared with CytaNiaTests.
+    [Collection("Registry")]
     public class UninstallTests
     {
         private const string UninstallKey = @"SOFTWARE\Microsoft\Windows\CurrentVersion\Uninstall\";
