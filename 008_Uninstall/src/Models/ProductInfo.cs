@@ -6,8 +6,6 @@ namespace Uninstall.Models
     public class ProductInfo
     {
         #region 属性
-        public string ProductCode { get; set; }
-
         public string InstallLocation { get; set; }
         #endregion
     }

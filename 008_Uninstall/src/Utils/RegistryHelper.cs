@@ -26,7 +26,6 @@ namespace Uninstall.Utils
                     if (key == null) return null;
                     return new ProductInfo
                     {
-                        ProductCode = productCode,
                         InstallLocation = key.GetValue("InstallLocation") as string,
                     };
                 }
