@@ -19,24 +19,17 @@ namespace CamoryUI
             return Application.Current?.TryFindResource(key) as string ?? key;
         }
 
-        public static MessageBoxResult ShowMessageBox(string message)
-        {
-            return MessageBox.Show(message, GetLang("L_Msg_Title"), MessageBoxButton.OK, MessageBoxImage.Information);
-        }
+        public static MessageBoxResult ShowMessageBox(string message) => Show(message, MessageBoxImage.Information);
 
-        public static MessageBoxResult ShowNoticeMessageBox(string message)
-        {
-            return MessageBox.Show(message, GetLang("L_Msg_Title"), MessageBoxButton.OK, MessageBoxImage.Information);
-        }
+        public static MessageBoxResult ShowNoticeMessageBox(string message) => Show(message, MessageBoxImage.Information);
 
-        public static MessageBoxResult ShowWarningMessageBox(string message)
-        {
-            return MessageBox.Show(message, GetLang("L_Msg_Title"), MessageBoxButton.OK, MessageBoxImage.Warning);
-        }
+        public static MessageBoxResult ShowWarningMessageBox(string message) => Show(message, MessageBoxImage.Warning);
 
-        public static MessageBoxResult ShowErrorMessageBox(string message)
+        public static MessageBoxResult ShowErrorMessageBox(string message) => Show(message, MessageBoxImage.Error);
+
+        private static MessageBoxResult Show(string message, MessageBoxImage icon)
         {
-            return MessageBox.Show(message, GetLang("L_Msg_Title"), MessageBoxButton.OK, MessageBoxImage.Error);
+            return MessageBox.Show(message, GetLang("L_Msg_Title"), MessageBoxButton.OK, icon);
         }
 
         public static T LoadXaml<T>(string uri)
