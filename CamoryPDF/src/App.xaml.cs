@@ -1,4 +1,3 @@
-using CamoryPDF.Extensions.Core;
 using CamoryPDF.Extensions.Plugs;
 using CamoryPDF.Extensions.View;
 using ImageTabPlug;
@@ -9,7 +8,6 @@ using System.IO;
 using System.Linq;
 using System.Windows;
 using TorlaVex.AccountPay;
-using TorlaVex.Config;
 using TorlaVex.Tool.Enums;
 
 namespace CamoryPDF
@@ -29,7 +27,6 @@ namespace CamoryPDF
         {
             base.OnStartup(e);
 
-            AppRuntime.Default.AppName = AccountConfig.AppName;
             Pdfium.FPDF_InitLibrary();
             AccountHelper.Instance.InitDataSource();
             foreach (var plug in Plugs)
