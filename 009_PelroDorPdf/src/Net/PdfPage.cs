@@ -95,12 +95,9 @@ namespace PelroDor.Pdf.Net
         /// </summary>
         public IList<PdfFoundText> FindText(string text, bool matchCase, bool matchWholeWord)
         {
-            var found = new List<PdfFoundText>();
-            var textPage = Pdfium.FPDFText_LoadPage(Handle);
-            if (textPage == IntPtr.Zero)
-                return found;
-            try
+            return ReadText(textPage =>
             {
+                var found = new List<PdfFoundText>();
                 var search = Pdfium.FPDFText_FindStart(textPage, text, (matchCase ? 1 : 0) | (matchWholeWord ? 2 : 0), 0);
                 try
                 {
@@ -115,12 +112,8 @@ namespace PelroDor.Pdf.Net
                 {
                     Pdfium.FPDFText_FindClose(search);
                 }
-            }
-            finally
-            {
-                Pdfium.FPDFText_ClosePage(textPage);
-            }
-            return found;
+                return found;
+            }, new List<PdfFoundText>());
         }
 
         /// <summary>
