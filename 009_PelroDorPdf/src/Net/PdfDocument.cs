@@ -24,8 +24,6 @@ namespace PelroDor.Pdf.Net
 
         public IntPtr Handle { get; private set; }
 
-        public PdfForms FormFill { get; }
-
         public PdfPageCollection Pages { get; }
 
         /// <summary>
@@ -55,13 +53,10 @@ namespace PelroDor.Pdf.Net
 
         #region 构造方法
 
-        private PdfDocument(IntPtr handle, PdfForms forms, GCHandle data)
+        private PdfDocument(IntPtr handle, GCHandle data)
         {
             Handle = handle;
             _data = data;
-            FormFill = forms;
-            if (forms != null)
-                forms.Document = this;
             Pages = new PdfPageCollection(this);
         }
 
@@ -94,18 +89,7 @@ namespace PelroDor.Pdf.Net
             }
             if (isDisposeStream)
                 stream.Dispose();
-            return new PdfDocument(handle, forms, data);
-        }
-
-        /// <summary>
-        /// Opens a document from a file.
-        /// </summary>
-        public static PdfDocument Load(string path, PdfForms forms, string password = null)
-        {
-            using (var stream = File.OpenRead(path))
-            {
-                return Load(stream, forms, password);
-            }
+            return new PdfDocument(handle, data);
         }
 
         /// <summary>
@@ -116,7 +100,7 @@ namespace PelroDor.Pdf.Net
             var handle = Pdfium.FPDF_CreateNewDocument();
             if (handle == IntPtr.Zero)
                 throw Pdfium.ProcessLastError();
-            return new PdfDocument(handle, forms, default(GCHandle));
+            return new PdfDocument(handle, default(GCHandle));
         }
 
         /// <summary>
@@ -124,14 +108,6 @@ namespace PelroDor.Pdf.Net
         /// to keep the document's.
         /// </summary>
         public void Save(string path, SaveFlags flags, int version)
-        {
-            using (var stream = File.Create(path))
-            {
-                Save(stream, flags, version);
-            }
-        }
-
-        public void Save(Stream stream, SaveFlags flags, int version)
         {
             var memory = new MemoryStream();
             var buffer = new byte[0];
@@ -155,9 +131,12 @@ namespace PelroDor.Pdf.Net
                 throw new IOException("pdfium could not save the document.");
 
             var bytes = memory.ToArray();
-            stream.Write(bytes, 0, bytes.Length);
-            if (_creator != null || _producer != null)
-                PdfInfoWriter.Append(stream, bytes, this);
+            using (var stream = File.Create(path))
+            {
+                stream.Write(bytes, 0, bytes.Length);
+                if (_creator != null || _producer != null)
+                    PdfInfoWriter.Append(stream, bytes, this);
+            }
         }
 
         public void Dispose()

@@ -6,13 +6,5 @@ namespace PelroDor.Pdf.Net
     /// </summary>
     public class PdfForms
     {
-        #region 属性
-
-        /// <summary>
-        /// The document that was loaded with this form.
-        /// </summary>
-        public PdfDocument Document { get; internal set; }
-
-        #endregion
     }
 }

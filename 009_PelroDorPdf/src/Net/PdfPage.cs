@@ -105,7 +105,7 @@ namespace PelroDor.Pdf.Net
                     {
                         var start = Pdfium.FPDFText_GetSchResultIndex(search);
                         var count = Pdfium.FPDFText_GetSchCount(search);
-                        found.Add(new PdfFoundText(PageIndex, start, count, GetTextRects(textPage, start, count)));
+                        found.Add(new PdfFoundText(start, count, GetTextRects(textPage, start, count)));
                     }
                 }
                 finally

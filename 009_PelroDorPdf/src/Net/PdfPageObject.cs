@@ -20,8 +20,6 @@ namespace PelroDor.Pdf.Net
         /// </summary>
         public PdfPageObjectCollection Container { get; internal set; }
 
-        public PageObjectTypes ObjectType => Pdfium.FPDFPageObj_GetType(Handle);
-
         /// <summary>
         /// The object's transformation matrix.
         /// </summary>

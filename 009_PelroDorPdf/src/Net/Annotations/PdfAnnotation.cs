@@ -44,7 +44,6 @@ namespace PelroDor.Pdf.Net.Annotations
                 Pdfium.FPDFAnnot_GetRect(Handle, out var rect);
                 return rect;
             }
-            set { Pdfium.FPDFAnnot_SetRect(Handle, value); }
         }
 
         internal static PdfAnnotation Create(PdfPage page, IntPtr handle)
