@@ -3,13 +3,23 @@ using System.Runtime.InteropServices;
 using System.Security;
 using System.Security.Permissions;
 using System.Runtime.ConstrainedExecution;
+using PelroDor.Pdf.Net.CoreTypes;
 using System.Text;
 using PelroDor.Pdf.Enums;
 using PelroDor.Pdf.Net;
+using PelroDor.Pdf.Net.Annot;
+using PelroDor.Pdf.Net.Bookmark;
+using PelroDor.Pdf.Net.EmbedLoader;
 using PelroDor.Pdf.Net.Exceptions;
+using PelroDor.Pdf.Net.Links;
+using PelroDor.Pdf.Net.Structure.Page.Annotation;
+using PelroDor.Pdf.Net.Structure.Page.FormField;
 using System.Security.Cryptography;
 using System.Runtime.ExceptionServices;
 using System.Runtime.Remoting.Messaging;
+using PelroDor.Pdf.Net.Structure.Page;
+using PelroDor.Pdf.Net.Structure.Page.PathData;
+using PelroDor.Pdf.EmbedLoader;
 
 namespace PelroDor.Pdf
 {
