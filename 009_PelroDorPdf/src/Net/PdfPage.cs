@@ -95,12 +95,9 @@ namespace PelroDor.Pdf.Net
         /// </summary>
         public IList<PdfFoundText> FindText(string text, bool matchCase, bool matchWholeWord)
         {
-            var found = new List<PdfFoundText>();
-            var textPage = Pdfium.FPDFText_LoadPage(Handle);
-            if (textPage == IntPtr.Zero)
-                return found;
-            try
+            return ReadText(textPage =>
             {
+                var found = new List<PdfFoundText>();
                 var search = Pdfium.FPDFText_FindStart(textPage, text, (matchCase ? 1 : 0) | (matchWholeWord ? 2 : 0), 0);
                 try
                 {
@@ -108,19 +105,15 @@ namespace PelroDor.Pdf.Net
                     {
                         var start = Pdfium.FPDFText_GetSchResultIndex(search);
                         var count = Pdfium.FPDFText_GetSchCount(search);
-                        found.Add(new PdfFoundText(PageIndex, start, count, GetTextRects(textPage, start, count)));
+                        found.Add(new PdfFoundText(start, count, GetTextRects(textPage, start, count)));
                     }
                 }
                 finally
                 {
                     Pdfium.FPDFText_FindClose(search);
                 }
-            }
-            finally
-            {
-                Pdfium.FPDFText_ClosePage(textPage);
-            }
-            return found;
+                return found;
+            }, new List<PdfFoundText>());
         }
 
         /// <summary>
