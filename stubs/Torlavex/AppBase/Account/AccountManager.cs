@@ -1,7 +1,6 @@
 // Stand-in for the Torlavex SDK's account manager. Sign-in is not rebuilt: nobody is signed in and
 // the user is an unpaid guest; only a test's own call to SetSignedInUser signs a user in.
 using System;
-using System.Collections.Generic;
 using System.Runtime.CompilerServices;
 using System.Threading.Tasks;
 using System.Windows;
@@ -21,19 +20,6 @@ namespace Torlavex.AppBase.Account
         /// Never null: a guest without VIP while nobody is signed in.
         /// </summary>
         public User User { get; private set; } = new User();
-
-        /// <summary>
-        /// The login ways registered, in order; the one in use is UsedAccountType.
-        /// </summary>
-        public List<AccountType> RegisteredAccountTypes { get; } = new List<AccountType>();
-
-        public AccountType? UsedAccountType { get; internal set; }
-
-        public bool IsTrialCodeLoginEnabled { get; internal set; }
-
-        public bool IsUsingTorlavexDeviceVipInfo { get; internal set; }
-
-        public bool IsVipTrialEnabled { get; internal set; }
         #endregion
 
         #region 事件

@@ -1,6 +1,5 @@
-// Stand-in for the Torlavex SDK's device-ID login: records the login way; no login happens.
+// Stand-in for the Torlavex SDK's device-ID login: sign-in is not rebuilt, so registering it does nothing.
 using System.Threading.Tasks;
-using Torlavex.Models.App;
 
 namespace Torlavex.AppBase.Account
 {
@@ -9,13 +8,11 @@ namespace Torlavex.AppBase.Account
         #region 方法
         public static AccountManager RegisterTorlavexDeviceAccount(this AccountManager account)
         {
-            if (!account.RegisteredAccountTypes.Contains(AccountType.TorlavexDevice)) account.RegisteredAccountTypes.Add(AccountType.TorlavexDevice);
             return account;
         }
 
         public static AccountManager EnableUsingTorlavexDeviceVipInfo(this AccountManager account, bool enabled)
         {
-            account.IsUsingTorlavexDeviceVipInfo = enabled;
             return account;
         }
 

@@ -1,4 +1,5 @@
-// Stand-in for the Torlavex SDK's VIP trial: records that it is on; no trial is granted.
+// Stand-in for the Torlavex SDK's VIP trial: sign-in is not rebuilt, so no trial is granted and
+// enabling it does nothing.
 namespace Torlavex.AppBase.Account
 {
     public static class TrialCodeAccountEx
@@ -6,7 +7,6 @@ namespace Torlavex.AppBase.Account
         #region 方法
         public static AccountManager EnabledVipTrial(this AccountManager account)
         {
-            account.IsVipTrialEnabled = true;
             return account;
         }
         #endregion

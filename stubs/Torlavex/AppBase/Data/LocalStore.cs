@@ -8,14 +8,14 @@ namespace Torlavex.AppBase.Data
 {
     public class LocalStore
     {
-        public string FilePath { get; set; } = Path.Combine(
+        private readonly string _filePath = Path.Combine(
             Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "Torlavex", "localstore.ini");
 
         public bool Has(string key)
         {
             lock (this)
             {
-                return File.Exists(FilePath) && File.ReadAllLines(FilePath).Any(p => p.StartsWith(key + "="));
+                return File.Exists(_filePath) && File.ReadAllLines(_filePath).Any(p => p.StartsWith(key + "="));
             }
         }
 
@@ -23,10 +23,10 @@ namespace Torlavex.AppBase.Data
         {
             lock (this)
             {
-                var lines = File.Exists(FilePath) ? File.ReadAllLines(FilePath).Where(p => !p.StartsWith(key + "=")).ToList() : new System.Collections.Generic.List<string>();
+                var lines = File.Exists(_filePath) ? File.ReadAllLines(_filePath).Where(p => !p.StartsWith(key + "=")).ToList() : new System.Collections.Generic.List<string>();
                 lines.Add(key + "=" + value);
-                Directory.CreateDirectory(Path.GetDirectoryName(FilePath));
-                File.WriteAllLines(FilePath, lines);
+                Directory.CreateDirectory(Path.GetDirectoryName(_filePath));
+                File.WriteAllLines(_filePath, lines);
             }
         }
     }

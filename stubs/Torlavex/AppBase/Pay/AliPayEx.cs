@@ -8,7 +8,7 @@ namespace Torlavex.AppBase.Pay
         #region 方法
         public static PaymentManager RegisterAliQrcodePay(this PaymentManager payment, AliQrcodePayConfig config)
         {
-            payment.RegisterQrcodePay(new PayTypeInfo(PayType.Alipay, config?.AppId));
+            payment.RegisterQrcodePay(new PayTypeInfo(PayType.Alipay));
             return payment;
         }
         #endregion

@@ -8,16 +8,13 @@ namespace Torlavex.AppBase.Pay
         #region 属性
         public PayType PayType { get; }
 
-        public string AppId { get; }
-
         public string Name => PayType == PayType.Wxpay ? "微信支付" : PayType == PayType.Alipay ? "支付宝支付" : PayType.ToString();
         #endregion
 
         #region 构造方法
-        public PayTypeInfo(PayType payType, string appId)
+        public PayTypeInfo(PayType payType)
         {
             PayType = payType;
-            AppId = appId;
         }
         #endregion
     }

@@ -21,8 +21,6 @@ namespace Torlavex.AppBase.Pay
 
         #region 属性
         public List<PayTypeInfo> QrcodePayTypes { get; } = new List<PayTypeInfo>();
-
-        public bool IsAutoQueryQrcodePayState { get; private set; }
         #endregion
 
         #region 事件
@@ -35,11 +33,10 @@ namespace Torlavex.AppBase.Pay
 
         #region 方法
         /// <summary>
-        /// Would poll the pay state of each QR order; no order is ever created here.
+        /// Would poll the pay state of each QR order; no order is ever created here, so it does nothing.
         /// </summary>
         public void AutoQueryQrcodePayState()
         {
-            IsAutoQueryQrcodePayState = true;
         }
 
         internal void RegisterQrcodePay(PayTypeInfo payType)

@@ -6,8 +6,6 @@ namespace Torlavex.AppBase.Pay
     public class QrcodeOrderResult
     {
         #region 属性
-        public string OrderId { get; set; }
-
         public ImageSource QrcodeImage { get; set; }
         #endregion
     }

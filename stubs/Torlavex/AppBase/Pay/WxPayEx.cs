@@ -8,7 +8,7 @@ namespace Torlavex.AppBase.Pay
         #region 方法
         public static PaymentManager RegisterWxQrcodePay(this PaymentManager payment, WxQrcodePayConfig config)
         {
-            payment.RegisterQrcodePay(new PayTypeInfo(PayType.Wxpay, config?.AppId));
+            payment.RegisterQrcodePay(new PayTypeInfo(PayType.Wxpay));
             return payment;
         }
         #endregion

@@ -4,8 +4,6 @@ namespace Torlavex.Models.App
     public enum AccountType
     {
         Guest,
-        WxAli,
-        TorlavexDevice,
         Wps2019
     }
 }
