@@ -54,14 +54,6 @@ namespace Torlavex.AppBase.Account
             return Task.CompletedTask;
         }
 
-        /// <summary>
-        /// No cached login can be checked against the server: nobody gets signed in.
-        /// </summary>
-        public Task<bool> TryAutoLoginAsync()
-        {
-            return Task.FromResult(IsLogin);
-        }
-
         public void ShowUserWindow(Window owner)
         {
             new UserWindow(this) { Owner = owner }.ShowDialog();
