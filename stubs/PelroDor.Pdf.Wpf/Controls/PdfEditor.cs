@@ -176,7 +176,7 @@ namespace PelroDor.Pdf.Wpf.Controls
 
         private void OnTransactionApplied(ITransaction transaction)
         {
-            EditTool?.OnPageContentChanged(new PageContentChangedEventArgs(transaction.ChangedPageIndexes));
+            EditTool?.OnPageContentChanged(new PageContentChangedEventArgs());
             UpdateDocLayout();
         }
 
@@ -223,15 +223,15 @@ namespace PelroDor.Pdf.Wpf.Controls
                 dc.DrawLine(pen, to, to + new RotateTransform(angle).Value.Transform(direction));
         }
 
-        protected override void OnPageRendered(int pageIndex, Rect clientRect)
+        protected override void OnPageRendered()
         {
             foreach (var plugin in Plugins)
-                plugin.RenderPage(new RenderPageContext(pageIndex, clientRect));
+                plugin.RenderPage(new RenderPageContext());
         }
 
         protected override void OnPagesRendered()
         {
-            EditTool?.OnPagesRendered(new PagesRenderedContext(VisiblePageIndexList.ToArray()));
+            EditTool?.OnPagesRendered(new PagesRenderedContext());
         }
 
         // The tool gets only what is pressed on the editor itself, not on the controls over it.

@@ -403,12 +403,12 @@ namespace PelroDor.Pdf.Wpf.Controls
                 dc.DrawRectangle(Brushes.White, null, rect);
                 if (image != null)
                     dc.DrawImage(image, rect);
-                OnPageRendered(index, rect);
+                OnPageRendered();
             }
             OnPagesRendered();
         }
 
-        protected virtual void OnPageRendered(int pageIndex, Rect clientRect)
+        protected virtual void OnPageRendered()
         {
         }
 

@@ -18,8 +18,6 @@ namespace PelroDor.Pdf.Wpf.EditTools
 
         public double Width { get; set; } = 1;
 
-        protected PdfEditor PdfEditor => _pdfEditor;
-
         public override void Initialize(EditToolInitializeContext initializeContext)
         {
             _pdfEditor = initializeContext.PdfEditor;

@@ -20,8 +20,6 @@ namespace PelroDor.Pdf.Wpf.Transactions
 
         public OverlayShape Shape { get; }
 
-        public int[] ChangedPageIndexes => new[] { Shape.PageIndex };
-
         public void Do(PdfDocument document)
         {
             _overlays.Add(Shape);

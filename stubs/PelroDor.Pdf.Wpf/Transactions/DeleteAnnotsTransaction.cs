@@ -25,8 +25,6 @@ namespace PelroDor.Pdf.Wpf.Transactions
 
         public int[] AnnotIndexes { get; }
 
-        public int[] ChangedPageIndexes => new[] { PageIndex };
-
         // From the last index down, so that the indexes still to delete don't move.
         public void Do(PdfDocument document)
         {

@@ -20,8 +20,6 @@ namespace PelroDor.Pdf.Wpf.Transactions
 
         public int[] PageIndexList { get; }
 
-        public int[] ChangedPageIndexes => PageIndexList;
-
         // From the last index down, so that the indexes still to delete don't move.
         public void Do(PdfDocument document)
         {

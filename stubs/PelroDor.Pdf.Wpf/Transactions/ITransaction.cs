@@ -4,13 +4,10 @@ using PelroDor.Pdf.Net;
 namespace PelroDor.Pdf.Wpf.Transactions
 {
     /// <summary>
-    /// One undoable change of the document: Do makes it (again), Undo reverses it. ChangedPageIndexes are
-    /// the pages whose content it changes.
+    /// One undoable change of the document: Do makes it (again), Undo reverses it.
     /// </summary>
     public interface ITransaction
     {
-        int[] ChangedPageIndexes { get; }
-
         void Do(PdfDocument document);
 
         void Undo(PdfDocument document);

@@ -18,8 +18,6 @@ namespace PelroDor.Pdf.Wpf.Transactions
 
         public FS_SIZEF PageSize { get; }
 
-        public int[] ChangedPageIndexes => new[] { InsertIndex };
-
         public void Do(PdfDocument document)
         {
             document.Pages.InsertPageAt(InsertIndex, PageSize.Width, PageSize.Height);

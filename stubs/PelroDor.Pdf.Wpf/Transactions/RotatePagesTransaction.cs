@@ -22,8 +22,6 @@ namespace PelroDor.Pdf.Wpf.Transactions
 
         public PageRotate Rotation { get; }
 
-        public int[] ChangedPageIndexes => PageIndexList;
-
         public void Do(PdfDocument document)
         {
             foreach (var index in PageIndexList)

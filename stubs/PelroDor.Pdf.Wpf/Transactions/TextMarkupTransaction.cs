@@ -25,8 +25,6 @@ namespace PelroDor.Pdf.Wpf.Transactions
 
         public bool Underline { get; }
 
-        public int[] ChangedPageIndexes => new[] { PageIndex };
-
         public void Do(PdfDocument document)
         {
             document.Pages[PageIndex].Annots.AddTextMarkup(Underline ? AnnotationTypes.Underline : AnnotationTypes.Highlight, Rects,
