@@ -1,5 +1,5 @@
 // Stand-in for HandyControl's NumericUpDown (HandyControl is not served): a number typed in a box or
-// stepped by Increment with the up/down buttons, kept within Minimum and Maximum.
+// stepped by 1 with the up/down buttons, kept within Minimum and Maximum.
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Controls.Primitives;
@@ -45,15 +45,6 @@ namespace HandyControl.Controls
         {
             get => (double)GetValue(MaximumProperty);
             set => SetValue(MaximumProperty, value);
-        }
-
-        public static readonly DependencyProperty IncrementProperty = DependencyProperty.Register(
-            "Increment", typeof(double), typeof(NumericUpDown), new PropertyMetadata(1d));
-
-        public double Increment
-        {
-            get => (double)GetValue(IncrementProperty);
-            set => SetValue(IncrementProperty, value);
         }
         #endregion
 
@@ -103,12 +94,12 @@ namespace HandyControl.Controls
 
         private void ButtonIncrease_Click(object sender, RoutedEventArgs e)
         {
-            Value += Increment;
+            Value += 1;
         }
 
         private void ButtonDecrease_Click(object sender, RoutedEventArgs e)
         {
-            Value -= Increment;
+            Value -= 1;
         }
         #endregion
 
