@@ -190,7 +190,7 @@ namespace TranslateServer
                     return Error(31006, "task not found");
                 }
 
-                var data = new JObject { ["id"] = task.Id, ["status"] = task.Status, ["reason"] = task.Reason };
+                var data = new JObject { ["id"] = task.Id, ["status"] = task.Status, ["reason"] = task.Status == "Failed" ? task.Refusal : "" };
                 if (task.Status == "Succeeded")
                 {
                     data["output"] = new JObject
@@ -212,7 +212,6 @@ namespace TranslateServer
                         break;
                     case "Running":
                         task.Status = task.Refusal == null ? "Succeeded" : "Failed";
-                        task.Reason = task.Refusal ?? "";
                         break;
                 }
                 return Result(new JObject { ["data"] = data });

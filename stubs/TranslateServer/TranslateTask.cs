@@ -7,8 +7,6 @@ namespace TranslateServer
 
         public string Status { get; set; } = "NotStarted";
 
-        public string Reason { get; set; } = "";
-
         public string FileName { get; set; }
 
         public byte[] Content { get; set; }
