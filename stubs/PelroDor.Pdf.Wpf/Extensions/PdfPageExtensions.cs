@@ -22,14 +22,12 @@ namespace PelroDor.Pdf.Wpf.Extensions
 
         public static BitmapSource RenderImage(this PdfPage page, int width, int height)
         {
-            using (var pdfBitmap = new PdfBitmap(width, height, BitmapFormats.FXDIB_Argb))
             using (var bitmap = new System.Drawing.Bitmap(width, height, PixelFormat.Format32bppArgb))
             {
-                page.Render(pdfBitmap, 0, 0, width, height, PageRotate.Normal, RenderFlags.FPDF_ANNOT);
                 using (var g = System.Drawing.Graphics.FromImage(bitmap))
                 {
                     g.Clear(System.Drawing.Color.White);
-                    g.DrawImage(pdfBitmap.Image, 0, 0, width, height);
+                    page.Render(g, 0, 0, width, height, PageRotate.Normal, RenderFlags.FPDF_ANNOT);
                 }
 
                 var data = bitmap.LockBits(new System.Drawing.Rectangle(0, 0, width, height), ImageLockMode.ReadOnly, PixelFormat.Format32bppArgb);
