@@ -318,6 +318,13 @@ namespace PdfTabPlug
             try
             {
                 Document = PdfOpenHelper.OpenDocument(fileName);
+                // A cancelled password leaves Document null as it was, which the setter doesn't
+                // report: the null document closes the tab here.
+                if (Document == null)
+                {
+                    OnDocumentChanged(null, null);
+                    return false;
+                }
                 FileName = fileName;
 
 
