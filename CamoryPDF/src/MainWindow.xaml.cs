@@ -6,6 +6,7 @@ using System.ComponentModel;
 using System.Linq;
 using System.Windows;
 using System.Windows.Controls;
+using System.Windows.Navigation;
 using TorlaVex.Tool.Enums;
 
 namespace CamoryPDF
@@ -87,6 +88,17 @@ namespace CamoryPDF
         private void Redo_Click(object sender, RoutedEventArgs e) => SelectedPageVm?.Redo();
 
         private void Print_Click(object sender, RoutedEventArgs e) => SelectedPageVm?.Print();
+
+        /// <summary>
+        /// The host shows the selected tab's page only: the page it left is dropped from the
+        /// journal, so Backspace or Alt+Left has nothing to go back to.
+        /// </summary>
+        private void PageHost_Navigated(object sender, NavigationEventArgs e)
+        {
+            while (((Frame)sender).RemoveBackEntry() != null)
+            {
+            }
+        }
 
         private void CloseTab_Click(object sender, RoutedEventArgs e)
         {
