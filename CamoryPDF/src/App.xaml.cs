@@ -4,6 +4,7 @@ using ImageTabPlug;
 using PdfTabPlug;
 using PelroDor.Pdf;
 using System;
+using System.Diagnostics;
 using System.IO;
 using System.Linq;
 using System.Windows;
@@ -53,7 +54,13 @@ namespace CamoryPDF
             var paths = args.Length > 1 ? args[1].Split(new[] { '|' }, StringSplitOptions.RemoveEmptyEntries) : new string[0];
             if (args[0] == "UninstallVIP" || args[0] == "--uninstall-act")
             {
-                PayHelper.Instance.ShowUninstallRetention();
+                // A user who neither pays nor gives up goes on with the uninstall: the uninstaller
+                // beside the program closes it and runs msiexec.
+                if (!PayHelper.Instance.ShowUninstallRetention() && !PayHelper.Instance.GiveUpUninstall)
+                {
+                    Process.Start(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Uninstall.exe"));
+                    Current.Shutdown();
+                }
             }
             else if (args[0] == "OpenFIle")
             {
