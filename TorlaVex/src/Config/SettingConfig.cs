@@ -20,11 +20,11 @@ namespace TorlaVex.Config
             Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData), AccountConfig.PackageName, "settings.ini");
 
         /// <summary>
-        /// The host the PDF tab pings before it offers the format converter; this machine unless set.
+        /// The host the PDF tab pings before it offers the format converter.
         /// </summary>
         public static string ConverterHost
         {
-            get => Get(nameof(ConverterHost)) ?? "127.0.0.1";
+            get => Get(nameof(ConverterHost)) ?? "converter-service.example";
             set => Set(nameof(ConverterHost), value);
         }
 
