@@ -224,11 +224,14 @@ namespace PelroDor.Pdf.Wpf.Controls
             _horizontalBar.LargeChange = viewport.Width;
             _horizontalBar.Value = _offsetX;
 
+            // A page is visible when some of its area is in the view; an edge that only touches the
+            // view (IntersectsWith counts one), or lies a rounding error inside it, is not enough.
             VisiblePageIndexList.Clear();
             var view = new Rect(0, 0, viewport.Width, viewport.Height);
             for (int i = 0; i < _pageRects.Length; i++)
             {
-                if (CalcActualRect(i).IntersectsWith(view))
+                var shown = Rect.Intersect(CalcActualRect(i), view);
+                if (shown.Width > 0.001 && shown.Height > 0.001)
                     VisiblePageIndexList.Add(i);
             }
 
