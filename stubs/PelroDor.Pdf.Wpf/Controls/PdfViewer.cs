@@ -270,7 +270,8 @@ namespace PelroDor.Pdf.Wpf.Controls
         }
 
         /// <summary>
-        /// Scrolls so that the page point is at the top left of the view.
+        /// Scrolls so that the page point is at the top left of the view, and makes the page the
+        /// current one.
         /// </summary>
         public void ScrollToPoint(int pageIndex, FS_POINTF pagePoint)
         {
@@ -281,11 +282,12 @@ namespace PelroDor.Pdf.Wpf.Controls
             _scrollingToPage = true;
             SetOffset(_offsetX + client.X - Gap, _offsetY + client.Y - Gap);
             _scrollingToPage = false;
+            CurrentIndex = pageIndex;
         }
 
         /// <summary>
         /// Scrolls the page rectangle into view when it is not on show, unless
-        /// MakeVisibleMethodEnabled is false.
+        /// MakeVisibleMethodEnabled is false; a page scrolled to becomes the current one.
         /// </summary>
         public void MakeVisible(int pageIndex, FS_RECTF pageRect)
         {
@@ -300,6 +302,7 @@ namespace PelroDor.Pdf.Wpf.Controls
             _scrollingToPage = true;
             SetOffset(_offsetX + rect.Left - viewport.Width / 2, _offsetY + rect.Top - viewport.Height / 3);
             _scrollingToPage = false;
+            CurrentIndex = pageIndex;
         }
 
         public void ScrollBy(double dx, double dy)
