@@ -2048,13 +2048,14 @@ namespace PdfTabPlug
 
         private void BookmarkVm_SelectedItemChanged(object sender, EventArgs e)
         {
-            // Bookmarks without a PdfBookmark tag are ignored. A missing Top or Left scrolls to 0.
+            // Bookmarks without a PdfBookmark tag are ignored. A missing Left scrolls to 0, a missing Top
+            // to the page's top: its height, as page y runs up from the bottom (an index past the pages scrolls nowhere).
             if (!(BookmarkVm.SelectedItem?.Tag is PdfBookmark bookmark))
                 return;
 
             // 触发跳转
             int pageIndex = bookmark.Destination.PageIndex;
-            float top = bookmark.Destination.Top ?? 0;
+            float top = bookmark.Destination.Top ?? Document.Pages.ElementAtOrDefault(pageIndex)?.Height ?? 0;
             float left = bookmark.Destination.Left ?? 0;
 
             Messenger.Default.Send(this, new ScrollToPagePointMessage(pageIndex, top, left));
