@@ -224,11 +224,14 @@ namespace PelroDor.Pdf.Wpf.Controls
             _horizontalBar.LargeChange = viewport.Width;
             _horizontalBar.Value = _offsetX;
 
+            // A page is visible when some of its area is in the view; an edge that only touches the
+            // view (IntersectsWith counts one), or lies a rounding error inside it, is not enough.
             VisiblePageIndexList.Clear();
             var view = new Rect(0, 0, viewport.Width, viewport.Height);
             for (int i = 0; i < _pageRects.Length; i++)
             {
-                if (CalcActualRect(i).IntersectsWith(view))
+                var shown = Rect.Intersect(CalcActualRect(i), view);
+                if (shown.Width > 0.001 && shown.Height > 0.001)
                     VisiblePageIndexList.Add(i);
             }
 
@@ -267,7 +270,8 @@ namespace PelroDor.Pdf.Wpf.Controls
         }
 
         /// <summary>
-        /// Scrolls so that the page point is at the top left of the view.
+        /// Scrolls so that the page point is at the top left of the view, and makes the page the
+        /// current one.
         /// </summary>
         public void ScrollToPoint(int pageIndex, FS_POINTF pagePoint)
         {
@@ -278,11 +282,12 @@ namespace PelroDor.Pdf.Wpf.Controls
             _scrollingToPage = true;
             SetOffset(_offsetX + client.X - Gap, _offsetY + client.Y - Gap);
             _scrollingToPage = false;
+            CurrentIndex = pageIndex;
         }
 
         /// <summary>
         /// Scrolls the page rectangle into view when it is not on show, unless
-        /// MakeVisibleMethodEnabled is false.
+        /// MakeVisibleMethodEnabled is false; a page scrolled to becomes the current one.
         /// </summary>
         public void MakeVisible(int pageIndex, FS_RECTF pageRect)
         {
@@ -297,6 +302,7 @@ namespace PelroDor.Pdf.Wpf.Controls
             _scrollingToPage = true;
             SetOffset(_offsetX + rect.Left - viewport.Width / 2, _offsetY + rect.Top - viewport.Height / 3);
             _scrollingToPage = false;
+            CurrentIndex = pageIndex;
         }
 
         public void ScrollBy(double dx, double dy)
