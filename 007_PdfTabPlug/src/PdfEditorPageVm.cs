@@ -2055,8 +2055,8 @@ namespace PdfTabPlug
 
         private void BookmarkVm_SelectedItemChanged(object sender, EventArgs e)
         {
-            // Bookmarks without a PdfBookmark tag are ignored. A missing Left scrolls to 0, a missing Top
-            // to the page's top: its height, as page y runs up from the bottom (an index past the pages scrolls nowhere).
+            // Bookmarks without a PdfBookmark tag are ignored. A missing Left scrolls to 0; a missing
+            // Top to the page's top, its height, since page y runs up from the bottom.
             if (!(BookmarkVm.SelectedItem?.Tag is PdfBookmark bookmark))
                 return;
 
