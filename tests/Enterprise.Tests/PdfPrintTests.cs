@@ -111,6 +111,24 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Print_PutsThePageTextWhereThePreviewDoesAtThePrintersResolution()
+        {
+            using (var pdf = OpenPdf(1))
+            using (var document = Setup(new XPDFPrintDocument(pdf)))
+            {
+                var controller = new ImagePrintController();
+                document.PrintController = controller;
+                document.Print();
+
+                // The preview's places at 3 pixels to the hundredth of an inch: the text in the upper
+                // left of the page, nothing in the lower half of the sheet.
+                var sheet = Assert.Single(controller.Sheets);
+                Assert.True(CountPixels(sheet, new Rectangle(60, 240, 720, 270), IsDark) > 10000);
+                Assert.Equal(0, CountPixels(sheet, new Rectangle(0, 600, 1200, 600), IsDark));
+            }
+        }
+
+        [Fact]
         public void InvoiceMode_PrintsTwoPagesASheetForTheSheetsInRange()
         {
             using (var pdf = OpenPdf(5))
@@ -180,7 +198,8 @@ namespace Enterprise.Tests
         }
 
         /// <summary>
-        /// Draws each sheet into an image of the page's size instead of spooling it to the queue.
+        /// Draws each sheet into an image of the page's size instead of spooling it to the queue, as a
+        /// printer draws it: at 300 dpi, in page units of 1/100 inch.
         /// </summary>
         private class ImagePrintController : PrintController
         {
@@ -190,9 +209,12 @@ namespace Enterprise.Tests
 
             public override Graphics OnStartPage(PrintDocument document, PrintPageEventArgs e)
             {
-                var sheet = new Bitmap(e.PageBounds.Width, e.PageBounds.Height);
+                var sheet = new Bitmap(e.PageBounds.Width * 3, e.PageBounds.Height * 3);
+                sheet.SetResolution(300, 300);
                 Sheets.Add(sheet);
                 _graphics = Graphics.FromImage(sheet);
+                _graphics.PageUnit = GraphicsUnit.Inch;
+                _graphics.PageScale = 0.01f;
                 _graphics.Clear(Color.White);
                 return _graphics;
             }

@@ -79,14 +79,19 @@ namespace PelroDor.Pdf.Net
         }
 
         /// <summary>
-        /// Draws the page on graphics at (x, y) scaled to width x height pixels, through a bitmap.
+        /// Draws the page on graphics at (x, y) scaled to width x height device pixels, via a bitmap.
         /// </summary>
         public void Render(Graphics graphics, int x, int y, int width, int height, PageRotate rotate, RenderFlags flags)
         {
             using (var bitmap = new PdfBitmap(width, height, BitmapFormats.FXDIB_Argb))
             {
                 Render(bitmap, 0, 0, width, height, rotate, flags);
+                // A printer's page unit is 1/100 inch: the bitmap is drawn in pixels whatever the unit.
+                var state = graphics.Save();
+                graphics.PageUnit = GraphicsUnit.Pixel;
+                graphics.PageScale = 1;
                 graphics.DrawImage(bitmap.Image, x, y, width, height);
+                graphics.Restore(state);
             }
         }
 
