@@ -29,6 +29,11 @@ namespace Examples
             using (var pdf = PdfDocument.Load(stream, new PdfForms(), null, true))
             using (var document = new XPDFPrintDocument(pdf))
             {
+                if (pageNo < document.MinPrintNo || pageNo > document.MaxPrintNo)
+                {
+                    Console.WriteLine($"sheet {pageNo} doesn't exist: the document has sheets {document.MinPrintNo} to {document.MaxPrintNo}");
+                    return 1;
+                }
                 document.DefaultPageSettings.PaperSize = new PaperSize("A4", 827, 1169);
                 document.DefaultPageSettings.Margins = new Margins(0, 0, 0, 0);
                 document.PrinterSettingsCache.Bounds = document.DefaultPageSettings.Bounds;
