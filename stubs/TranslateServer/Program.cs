@@ -1,6 +1,7 @@
 // Stand-in for the online document translation service (can't be reached): runs TranslateService
-// until Enter is pressed.
+// until Enter is pressed. The tokens it gives are kept in tokens.txt beside the program.
 using System;
+using System.IO;
 
 namespace TranslateServer
 {
@@ -9,7 +10,7 @@ namespace TranslateServer
         private static int Main(string[] args)
         {
             var prefix = args.Length > 0 ? args[0] : "http://127.0.0.1:8090/";
-            using (var service = new TranslateService(prefix))
+            using (var service = new TranslateService(prefix, Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "tokens.txt")))
             {
                 Console.WriteLine("translation service replacement on " + service.Address + " (Enter stops it)");
                 Console.ReadLine();

@@ -2,7 +2,8 @@
 // calls the client makes: a token for client credentials, a task created from a posted PDF, and
 // the task's state, which goes NotStarted, Running, then Succeeded with a download link, or
 // Failed with a reason for a file it can't take. Text is not translated: the file served back is
-// the one it received.
+// the one it received. The tokens it gives are kept in a file, one a line, so they stay valid
+// across its restarts as the service's do (the client reuses its token for 29 days).
 using System;
 using System.Collections.Generic;
 using System.IO;
@@ -21,6 +22,7 @@ namespace TranslateServer
         private readonly HashSet<string> _tokens = new HashSet<string>();
         private readonly Dictionary<string, TranslateTask> _tasks = new Dictionary<string, TranslateTask>();
         private readonly object _sync = new object();
+        private readonly string _tokenFile;
         private long _logId;
         #endregion
 
@@ -32,9 +34,14 @@ namespace TranslateServer
         #endregion
 
         #region 构造方法
-        public TranslateService(string prefix)
+        public TranslateService(string prefix, string tokenFile)
         {
             Address = prefix.EndsWith("/") ? prefix : prefix + "/";
+            _tokenFile = tokenFile;
+            if (File.Exists(tokenFile))
+            {
+                _tokens.UnionWith(File.ReadAllLines(tokenFile));
+            }
             _listener.Prefixes.Add(Address);
             _listener.Start();
             new Thread(Listen) { IsBackground = true, Name = "TranslateService" }.Start();
@@ -138,6 +145,7 @@ namespace TranslateServer
             lock (_sync)
             {
                 _tokens.Add(token);
+                File.AppendAllText(_tokenFile, token + Environment.NewLine);
             }
             return new JObject { ["access_token"] = token, ["expires_in"] = 2592000 };
         }

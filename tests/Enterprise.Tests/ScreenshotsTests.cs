@@ -27,7 +27,7 @@ namespace Enterprise.Tests
             probe.Start();
             var port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            _server = new TranslateService($"http://127.0.0.1:{port}/");
+            _server = new TranslateService($"http://127.0.0.1:{port}/", Path.Combine(_dir, "tokens.txt"));
             SettingConfig.BdTranslateHost = $"http://127.0.0.1:{port}";
         }
 
