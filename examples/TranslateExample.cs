@@ -19,12 +19,12 @@ namespace Examples
                 return 2;
             }
 
-            // A settings file of its own, so the program's own settings keep their address and token.
-            SettingConfig.FilePath = Path.GetTempFileName();
+            // A settings file of its own beside the example, so the program's own settings keep their
+            // address and token, and the token fetched is reused on the next run as the program does.
+            SettingConfig.FilePath = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "translate-settings.ini");
             SettingConfig.BdTranslateHost = args[1].TrimEnd('/');
 
             var result = BaiduFileTrtanslateApiTool.TranslateDocmuent(Path.GetFullPath(args[0]), "EN", "CH").Result;
-            File.Delete(SettingConfig.FilePath);
             Console.WriteLine(result.Item1 ? "link: " + result.Item2 : "failed: " + result.Item2);
             return result.Item1 ? 0 : 1;
         }
