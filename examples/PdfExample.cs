@@ -74,7 +74,7 @@ namespace Examples
         {
             foreach (var bookmark in bookmarks)
             {
-                var target = bookmark.Destination == null ? "" : " -> page " + (bookmark.Destination.PageIndex + 1);
+                var target = bookmark.Destination.PageIndex < 0 ? "" : " -> page " + (bookmark.Destination.PageIndex + 1);
                 Console.WriteLine(indent + bookmark.Title + target);
                 PrintBookmarks(bookmark.Childs, indent + "  ");
             }

@@ -129,6 +129,20 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void Bookmarks_AnItemGoingNowhereHasNoPageAndPageIndexesFollowInsertedPages()
+        {
+            using (var doc = Open("report.pdf"))
+            {
+                var website = doc.Bookmarks[2];
+                Assert.Equal("Website", website.Title);
+                Assert.Equal(-1, website.Destination.PageIndex);
+                Assert.Null(website.Destination.Top);
+                doc.Pages.InsertPageAt(0, 612, 792);
+                Assert.Equal(new[] { 1, 2 }, doc.Bookmarks.Take(2).Select(b => b.Destination.PageIndex));
+            }
+        }
+
+        [Fact]
         public void Save_KeepsCreatorAndProducer()
         {
             var doc = Open("text.pdf");

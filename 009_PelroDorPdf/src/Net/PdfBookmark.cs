@@ -18,15 +18,14 @@ namespace PelroDor.Pdf.Net
                 if (action != IntPtr.Zero)
                     dest = Pdfium.FPDFAction_GetDest(document.Handle, action);
             }
-            if (dest != IntPtr.Zero)
-                Destination = new PdfDestination(document, dest);
+            Destination = new PdfDestination(document, dest);
             Childs = PdfBookmarkCollection.Load(document, handle);
         }
 
         public string Title { get; }
 
         /// <summary>
-        /// Null when the item goes nowhere in the document.
+        /// Never null: for an item that goes nowhere in the document, page index -1 and no left or top.
         /// </summary>
         public PdfDestination Destination { get; }
 

@@ -7,9 +7,13 @@ namespace PelroDor.Pdf.Net
     /// </summary>
     public class PdfDestination
     {
+        private readonly PdfDocument _document;
+        private readonly IntPtr _handle;
+
         internal PdfDestination(PdfDocument document, IntPtr handle)
         {
-            PageIndex = Pdfium.FPDFDest_GetDestPageIndex(document.Handle, handle);
+            _document = document;
+            _handle = handle;
             if (Pdfium.FPDFDest_GetLocationInPage(handle, out var hasX, out var hasY, out _, out var x, out var y, out _))
             {
                 Left = hasX ? x : (float?)null;
@@ -17,7 +21,10 @@ namespace PelroDor.Pdf.Net
             }
         }
 
-        public int PageIndex { get; }
+        /// <summary>
+        /// Asked from pdfium each time, so it follows inserted and deleted pages (-1 when the page is gone).
+        /// </summary>
+        public int PageIndex => Pdfium.FPDFDest_GetDestPageIndex(_document.Handle, _handle);
 
         public float? Left { get; }
 
