@@ -40,11 +40,15 @@ namespace PdfTabPlug
 
         /// <summary>
         /// Registrations are keyed on the view-model instance as recipient, so each handler is tied
-        /// to that view model rather than to the page. Nothing here unregisters, and a null
-        /// DataContext registers nothing.
+        /// to that view model rather than to the page. The old view model's are removed, so it no
+        /// longer drives this page, and a null DataContext registers nothing.
         /// </summary>
         private void TabPage_DataContextChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
+            if (e.OldValue is PdfEditorPageVm oldVm)
+            {
+                Messenger.Default.Unregister(oldVm);
+            }
             PdfEditorPageVm vm = DataContext as PdfEditorPageVm;
             if (vm != null)
             {

@@ -501,6 +501,8 @@ namespace PdfTabPlug
             guide.OnGuideEnd = () =>
             {
                 AppManager.Current.DataManager.LocalStore.Set("HasSeenFeatureGuide", "true");
+                // However the guide ends, the global view model lets go of this page.
+                GlobalVm.Default.PropertyChanged -= GlobalVm_PropertyChanged;
             };
             
             guide.ShowStep(0);

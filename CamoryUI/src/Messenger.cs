@@ -27,6 +27,14 @@ namespace CamoryUI
             }
         }
 
+        public void Unregister(object recipient)
+        {
+            lock (_registrations)
+            {
+                _registrations.RemoveAll(p => ReferenceEquals(p.Recipient, recipient));
+            }
+        }
+
         public void Send<TRecipient, TMessage>(TRecipient recipient, TMessage message)
         {
             List<Delegate> handlers;

@@ -235,14 +235,19 @@ namespace PdfTabPlug.Controls
                     {
                         break;
                     }
-                    SearchResultCollection.Add(firstResult);
+                    // The lock given to EnableCollectionSynchronization, so bound views don't read mid-change.
+                    lock (this)
+                    {
+                        SearchResultCollection.Add(firstResult);
+                    }
                     firstResult = firstResult.Next(onlyCurrentPage);
                 }
 
             }
             catch
             {
-
+                // A failed walk is told, so the partial results aren't taken for the whole search.
+                Application.Current.Dispatcher.Invoke(() => CUI.ShowWarningMessageBox(CUI.GetLang("L_Msg_SearchFailed")));
             }
         }
 
@@ -271,20 +276,26 @@ namespace PdfTabPlug.Controls
                 {
                     StopSearch();
                 }
-                _searchCTS = new CancellationTokenSource();
-                Task.Run(() =>
-                {
-                    SearchCore(value, _searchCTS);
-                    // Closes the progress window once the walk is done.
-                    StopSearch();
-                }, _searchCTS.Token);
-
-
+                // The window exists before the worker starts, so a walk that ends at once still
+                // finds it to close; the worker's Invoke waits until ShowDialog shows it.
                 _searchingWindow = new SearchingWindow();
                 _searchingWindow.Closing += _searchingWindow_Closing;
                 _searchingWindow.Owner = Application.Current.MainWindow;
                 _searchingWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
                 _searchingWindow.DataContext = this;
+
+                var cts = _searchCTS = new CancellationTokenSource();
+                Task.Run(() =>
+                {
+                    SearchCore(value, cts);
+                    // Closes the progress window once the walk is done, unless this search was
+                    // stopped and a newer one holds the field.
+                    if (_searchCTS == cts)
+                    {
+                        StopSearch();
+                    }
+                }, cts.Token);
+
                 _searchingWindow.ShowDialog();
             }
             else
@@ -309,23 +320,24 @@ namespace PdfTabPlug.Controls
         /// </summary>
         public void StopSearch()
         {
-            if (_searchCTS == null)
+            // Taken and cleared in one step, so the worker and the window's Closing can't both
+            // stop the same source. Cleared before closing the window: Close raises Closing, which
+            // calls StopSearch again, and the null field ends that call.
+            var searchCTS = Interlocked.Exchange(ref _searchCTS, null);
+            if (searchCTS == null)
             {
                 return;
             }
             try
             {
-                _searchCTS.Cancel();
+                searchCTS.Cancel();
             }
             catch
             {
 
             }
 
-            // Cleared before closing the window: Close raises Closing, which calls StopSearch
-            // again, and the null field ends that call.
-            _searchCTS.Dispose();
-            _searchCTS = null;
+            searchCTS.Dispose();
 
             if (_searchingWindow != null)
             {
@@ -399,18 +411,28 @@ namespace PdfTabPlug.Controls
             {
                 StopReplace();
             }
-            _replaceCTS = new CancellationTokenSource();
-            Task.Run(() =>
-            {
-                ReplaceSearchTextAllCore(value, _replaceCTS);
-                StopReplace();
-            }, _replaceCTS.Token);
-
             _replacingWindow = new ReplacingWindow();
             _replacingWindow.Closing += ReplacingWindow_Closing;
             _replacingWindow.Owner = Application.Current.MainWindow;
             _replacingWindow.WindowStartupLocation = WindowStartupLocation.CenterOwner;
             _replacingWindow.DataContext = this;
+
+            var cts = _replaceCTS = new CancellationTokenSource();
+            Task.Run(() =>
+            {
+                try
+                {
+                    ReplaceSearchTextAllCore(value, cts);
+                }
+                finally
+                {
+                    if (_replaceCTS == cts)
+                    {
+                        StopReplace();
+                    }
+                }
+            }, cts.Token);
+
             _replacingWindow.ShowDialog();
         }
 
@@ -422,8 +444,9 @@ namespace PdfTabPlug.Controls
             //当前是PDF编辑文本模式，将搜索的文本选入到工具中
             if (PageVm.EditMode != Enums.EditMode.TextEdit)
             {
-                // Set before the loop so every selection takes the text-edit branch.
-                PageVm.EditMode = Enums.EditMode.TextEdit;
+                // Set before the loop so every selection takes the text-edit branch; the mode
+                // switches tools and views, so it is set on the UI thread.
+                Application.Current.Dispatcher.Invoke(() => PageVm.EditMode = Enums.EditMode.TextEdit);
             }
 
             int step = 1;
@@ -439,29 +462,29 @@ namespace PdfTabPlug.Controls
 
                 if (SelectSearchTextCore(item, false))
                 {
-                    PageVm.TextAreaEditTool.InputTextAndUpdate(value);
+                    Application.Current.Dispatcher.Invoke(() => PageVm.TextAreaEditTool.InputTextAndUpdate(value));
                 }
             }
         }
 
         public void StopReplace()
         {
-            if (_replaceCTS == null)
+            // Taken and cleared in one step and before Close, for the same reasons as in StopSearch.
+            var replaceCTS = Interlocked.Exchange(ref _replaceCTS, null);
+            if (replaceCTS == null)
             {
                 return;
             }
             try
             {
-                _replaceCTS.Cancel();
+                replaceCTS.Cancel();
             }
             catch
             {
 
             }
             
-            // Cleared before Close for the same re-entry reason as in StopSearch.
-            _replaceCTS.Dispose();
-            _replaceCTS = null;
+            replaceCTS.Dispose();
 
             if (_replacingWindow != null)
             {

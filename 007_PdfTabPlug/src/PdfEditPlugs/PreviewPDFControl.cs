@@ -143,7 +143,8 @@ namespace PdfTabPlug.PdfEditPlugs
         private void _contentControl_MouseWheel(object sender, MouseWheelEventArgs e)
         {
             var img = sender as ContentControl;
-            if (null == img)
+            // Without the optional preview image part there is no transform to zoom.
+            if (null == img || transformGroup == null)
                 return;
 
             var point = e.GetPosition(img);
@@ -195,8 +196,9 @@ namespace PdfTabPlug.PdfEditPlugs
         }
         private void Domousemove(ContentControl img, MouseEventArgs e)
         {
-            // Also requires the button to still be pressed, in case no button-up arrived.
-            if (e.LeftButton != MouseButtonState.Pressed)
+            // Also requires the button to still be pressed, in case no button-up arrived, and the
+            // optional preview image part whose transform is moved.
+            if (e.LeftButton != MouseButtonState.Pressed || transformGroup == null)
                 return;
 
             var translateTransform = transformGroup.Children[1] as TranslateTransform;
@@ -315,10 +317,14 @@ namespace PdfTabPlug.PdfEditPlugs
             get { return (int)GetValue(PreviewImageIndexProperty); }
             set
             {
+                var changed = PreviewImageIndex != value;
                 SetValue(PreviewImageIndexProperty, value);
-                // Setting through this property to a new value raises FlipPage twice: once from
-                // the change callback and once here. An equal value raises it once.
-                this.RaiseEvent(new RoutedEventArgs(PreviewPDFControl.FlipPageEvent, this));
+                // A new value raises FlipPage once, from the change callback; an equal value raises
+                // it here, so every assignment raises it once.
+                if (!changed)
+                {
+                    this.RaiseEvent(new RoutedEventArgs(PreviewPDFControl.FlipPageEvent, this));
+                }
             }
         }
 

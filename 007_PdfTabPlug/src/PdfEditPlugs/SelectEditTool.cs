@@ -169,16 +169,16 @@ namespace PdfTabPlug.PdfEditPlugs
                 var rects = _textAreaEditTool.GetSelectedTextHighlightFSRects();
                 var page = _textAreaEditTool.GetSelectedTextPage();
                 _selectedAnnots.Clear();
-                // An empty drag selection leaves the list cleared without forcing the border layer
-                // to redraw.
+                // An empty drag selection leaves the list cleared; the border layer is redrawn
+                // either way, so outlines of annotations no longer selected go.
                 if (rects.Length > 0)
                 {
                     foreach (var annot in GetTextMarkupAnnotationWithRects(page, rects))
                     {
                         _selectedAnnots.Add((annot.Page.PageIndex, annot.Page.Annots.IndexOf(annot)));
                     }
-                    LayerRender(LayerNames.PdfObjectBorderLayer);
                 }
+                LayerRender(LayerNames.PdfObjectBorderLayer);
             }
         }
         public override void OnMouseUp(MouseButtonEventArgs args)

@@ -204,10 +204,11 @@ namespace PdfTabPlug.StepGuideControl
                 {
                     // 把控件坐标转换到被装饰元素坐标系
                     var transform = el.TransformToAncestor(AdornedElement);
-                    // Only the top-left point goes through the transform. The size comes straight
-                    // from RenderSize.
-                    Point ptTL = transform.Transform(new Point(0, 0));
-                    Size size = el.RenderSize;
+                    // The whole bounds go through the transform, as in HitTestCore, so a scaled
+                    // ancestor scales the hole too.
+                    Rect bounds = transform.TransformBounds(new Rect(el.RenderSize));
+                    Point ptTL = bounds.TopLeft;
+                    Size size = bounds.Size;
 
                     // 略微放大，让目标控件外留点空白
                     double inflate = 5;
@@ -251,6 +252,8 @@ namespace PdfTabPlug.StepGuideControl
             UIElement target = targetRect.HasValue ? null : targetElements[0];
 
             // 1) 计算 TipControl 的理想位置
+            // Bounds come from finalSize: ActualWidth and ActualHeight are still 0 on the first
+            // pass and the old size after a resize.
             Point desiredTipPos;
 
             // A fixed TipPosition skips every placement rule below except the overlap check
@@ -264,8 +267,7 @@ namespace PdfTabPlug.StepGuideControl
             {
                 // 根据目标控件位置来计算
                 var tfTarget = target.TransformToAncestor(AdornedElement);
-                var ptTopLeft = tfTarget.Transform(new Point(0, 0));
-                Rect targetRect = new Rect(ptTopLeft, target.RenderSize);
+                Rect targetRect = tfTarget.TransformBounds(new Rect(target.RenderSize));
 
                 // Example for the left placement: target Left 300, Top 100, Height 40, card
                 // 200x120. That gives X = 300 - 200 - 40 = 60, leaving a 40 gap. It gives Y = 100
@@ -284,7 +286,7 @@ namespace PdfTabPlug.StepGuideControl
                     // ends up aligned by the bottom rule. There is no right-edge clamp in this
                     // branch.
                     if (leftY < 0) leftY = padding;
-                    if (leftY + container.DesiredSize.Height > ActualHeight) leftY = ActualHeight - container.DesiredSize.Height - padding;
+                    if (leftY + container.DesiredSize.Height > finalSize.Height) leftY = finalSize.Height - container.DesiredSize.Height - padding;
                     
                     desiredTipPos = new Point(leftX, leftY);
                 }
@@ -296,11 +298,11 @@ namespace PdfTabPlug.StepGuideControl
                     double downY = targetRect.Bottom + padding + options.VerticalOffset;
                     // "Fits below" is judged only against the adorner's height. The horizontal
                     // clamps follow.
-                    if (downY + container.DesiredSize.Height <= ActualHeight)
+                    if (downY + container.DesiredSize.Height <= finalSize.Height)
                     {
                         // 检查是否会超出左侧或右侧边界
                         if (downX < 0) downX = padding;
-                        if (downX + container.DesiredSize.Width > ActualWidth) downX = ActualWidth - container.DesiredSize.Width - padding;
+                        if (downX + container.DesiredSize.Width > finalSize.Width) downX = finalSize.Width - container.DesiredSize.Width - padding;
                     }
                     else
                     {
@@ -309,7 +311,7 @@ namespace PdfTabPlug.StepGuideControl
                         // On the right, the card is centred vertically on the target.
                         downY = targetRect.Top + (targetRect.Height - container.DesiredSize.Height) / 2;
                         // 检查右侧是否会超出边界
-                        if (downX + container.DesiredSize.Width > ActualWidth)
+                        if (downX + container.DesiredSize.Width > finalSize.Width)
                         {
                             // 如果会超出，则顶部显示
                             downX = targetRect.Left + (targetRect.Width - container.DesiredSize.Width) / 2;
@@ -320,7 +322,7 @@ namespace PdfTabPlug.StepGuideControl
                         
                         // 检查是否会超出左右及顶部边界
                         if (downX < 0) downX = padding;
-                        if (downX + container.DesiredSize.Width > ActualWidth) downX = ActualWidth - container.DesiredSize.Width - padding;
+                        if (downX + container.DesiredSize.Width > finalSize.Width) downX = finalSize.Width - container.DesiredSize.Width - padding;
                         // This placement has no bottom clamp.
                         if (downY < 0) downY = padding;
                     }
@@ -354,7 +356,7 @@ namespace PdfTabPlug.StepGuideControl
             else if (targetElements.Count > 0)
             {
                 var tfTarget = targetElements[0].TransformToAncestor(AdornedElement);
-                targetControlRect = new Rect(tfTarget.Transform(new Point(0, 0)), targetElements[0].RenderSize);
+                targetControlRect = tfTarget.TransformBounds(new Rect(targetElements[0].RenderSize));
                 targetControlRect.Inflate(5, 5); // 稍微扩大区域以确保不会太靠近目标
                 hasTargetControl = true;
             }
@@ -375,7 +377,7 @@ namespace PdfTabPlug.StepGuideControl
                     double rightY = desiredTipPos.Y;
                     
                     // 检查右侧是否会超出窗口
-                    if (rightX + container.DesiredSize.Width > ActualWidth)
+                    if (rightX + container.DesiredSize.Width > finalSize.Width)
                     {
                         // 如果会超出，尝试放到左侧
                         rightX = targetControlRect.Left - container.DesiredSize.Width - 20;

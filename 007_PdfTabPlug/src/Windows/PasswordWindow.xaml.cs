@@ -41,6 +41,10 @@ namespace PdfTabPlug.Windows
             });
         }
 
+        // Set while the handler runs, so a second Enter or OK waits for the first check's result
+        // instead of checking again and closing the window twice.
+        bool _checking;
+
         async Task CheckPassword() {
             // Without a handler the window closes with no DialogResult, so ShowDialog returns
             // false.
@@ -48,11 +52,16 @@ namespace PdfTabPlug.Windows
                 Close();
                 return;
             }
+            if (_checking) {
+                return;
+            }
+            _checking = true;
             if (await InvokeProcessPasswordHandler()) {
                 // This is the only path that makes ShowDialog return true.
                 DialogResult = true;
                 Close();
             } else {
+                _checking = false;
                 SetErrorMessage(CUI.GetLang("L_PdfTab_Pwd_Error"));
             }
         }
