@@ -15,6 +15,7 @@ namespace ScreenshotTranslation.View
         {
             InitializeComponent();
             Loaded += OcrTranslationWindow_Loaded;
+            Closed += (s, e) => ((OcrTranslationViewModel)DataContext).Cleanup();
         }
         #endregion
 

@@ -181,6 +181,16 @@ namespace ScreenshotTranslation.ViewModel
         }
 
         /// <summary>
+        /// The window calls this when it closes, so the account no longer holds this view model;
+        /// Loaded subscribes again.
+        /// </summary>
+        public override void Cleanup()
+        {
+            Torlavex.AppBase.AppManager.Current.Account.UserChanged -= VipState_Changed;
+            base.Cleanup();
+        }
+
+        /// <summary>
         /// The language lists are filled only in translate mode. The Items are added without
         /// clearing the lists first, so a second Loaded would append duplicates.
         /// </summary>

@@ -21,8 +21,8 @@ namespace Screenshots.Tools {
             // An empty array returns null rather than a blank bitmap.
             if (images.Length.Equals(0)) return null;
             // The first image sets the canvas pixel size and DPI; parts of later images outside it
-            // are cut off.
-            var targetBitmap = new RenderTargetBitmap((int) images[0].Width, (int) images[0].Height, images[0].DpiX, images[0].DpiY, PixelFormats.Default);
+            // are cut off. Width and Height are in DIPs, so above 96 DPI they are fewer than its pixels.
+            var targetBitmap = new RenderTargetBitmap(images[0].PixelWidth, images[0].PixelHeight, images[0].DpiX, images[0].DpiY, PixelFormats.Default);
             DrawingVisual drawingVisual = new DrawingVisual();
             using (DrawingContext drawingContext = drawingVisual.RenderOpen()) {
                 // Each image is drawn over the previous ones, so array order runs bottom layer to

@@ -6,6 +6,7 @@ using System.Threading;
 using System.Threading.Tasks;
 using System.Windows;
 using System.Windows.Input;
+using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Screenshots.Converts;
 using Screenshots.Tools.Helper;
@@ -363,15 +364,20 @@ namespace Screenshots.Windows
                 #endregion
                 if (isMatch)
                 {
-                    // Keeps rows from matchRow down, e.g. height 300 with matchRow 220 leaves 80
-                    // rows.
-                    nowImagePX = nowImagePX.Skip(matchRow * sourceImage.PixelWidth * sourceImage.Format.BitsPerPixel / 8).ToArray();
-                    // At 96 DPI the pixel size and the DIP size are the same.
-                    WriteableBitmap combinedImage = new WriteableBitmap(nowImage.PixelWidth, nowImage.PixelHeight - matchRow, 96, 96, nowImage.Format, null);
-                    combinedImage.WritePixels(new Int32Rect(0, 0, combinedImage.PixelWidth, combinedImage.PixelHeight), nowImagePX,
-                        nowImage.PixelWidth * nowImage.Format.BitsPerPixel / 8, 0);
+                    // matchRow repeats the previous capture's last row, so the rows kept start after
+                    // it, e.g. height 300 with matchRow 220 leaves 79 rows; a capture with no new
+                    // row adds nothing.
+                    matchRow++;
                     imageList.Remove(nowImage);
-                    imageList.Add(combinedImage.ToBitmapImage());
+                    if (matchRow < nowImage.PixelHeight)
+                    {
+                        nowImagePX = nowImagePX.Skip(matchRow * sourceImage.PixelWidth * sourceImage.Format.BitsPerPixel / 8).ToArray();
+                        // At 96 DPI the pixel size and the DIP size are the same.
+                        WriteableBitmap combinedImage = new WriteableBitmap(nowImage.PixelWidth, nowImage.PixelHeight - matchRow, 96, 96, nowImage.Format, null);
+                        combinedImage.WritePixels(new Int32Rect(0, 0, combinedImage.PixelWidth, combinedImage.PixelHeight), nowImagePX,
+                            nowImage.PixelWidth * nowImage.Format.BitsPerPixel / 8, 0);
+                        imageList.Add(combinedImage.ToBitmapImage());
+                    }
                 }
             }
         }
@@ -381,21 +387,40 @@ namespace Screenshots.Windows
             this.Close();
         }
         /// <summary>
-        /// Saves the BitmapImage property, which holds the last wheel or auto-scroll capture, not
-        /// imageList.
+        /// Saves the BitmapImage property, which holds the last wheel or auto-scroll capture; without
+        /// one, the frame-click captures of imageList stacked top to bottom.
         /// </summary>
         private void OkButton_Click(object sender, RoutedEventArgs e)
         {
+            BitmapSource image = BitmapImage;
+            if (image == null && imageList.Count > 0)
+            {
+                // Each capture after the first holds only the rows below its seam.
+                var drawingVisual = new DrawingVisual();
+                double y = 0;
+                using (var drawingContext = drawingVisual.RenderOpen())
+                {
+                    foreach (var part in imageList)
+                    {
+                        drawingContext.DrawImage(part, new Rect(0, y, part.PixelWidth, part.PixelHeight));
+                        y += part.PixelHeight;
+                    }
+                }
+                var stacked = new RenderTargetBitmap(imageList.Max(p => p.PixelWidth), (int)y, 96, 96, PixelFormats.Pbgra32);
+                stacked.Render(drawingVisual);
+                image = stacked;
+            }
+
             var saveFileDialog = new Microsoft.Win32.SaveFileDialog();
             // The name is stamped to the second, so two saves in the same second get the same
             // default name.
             saveFileDialog.FileName = string.Format("WM-Screenshots-{0:yyyyMMddHHmmss}.png", DateTime.Now);
             saveFileDialog.Filter = "PNG (*.png)|*.png";
             saveFileDialog.RestoreDirectory = true;
-            if (saveFileDialog.ShowDialog() == true)
+            if (image != null && saveFileDialog.ShowDialog() == true)
             {
                 BitmapEncoder encoder = new PngBitmapEncoder();
-                encoder.Frames.Add(BitmapFrame.Create(BitmapImage));
+                encoder.Frames.Add(BitmapFrame.Create(image));
                 using (System.IO.FileStream fs = new System.IO.FileStream(saveFileDialog.FileName, System.IO.FileMode.Create))
                 {
                     encoder.Save(fs);
