@@ -115,6 +115,54 @@ namespace Enterprise.Tests
         }
 
         [Fact]
+        public void InitializeDataReadsTheInstalledProgramsVersion()
+        {
+            UseAppInfoWithoutWpf();
+            var appInfo = AppInfo.Instance;
+            appInfo.AppExeName = "CamoryPDF.exe";
+            appInfo.RegistryHive = RegistryHive.LocalMachine;
+            // Not installed: the version stays as it was, and the start goes on.
+            appInfo.InitializeData();
+            Assert.Null(appInfo.ProductVersion);
+
+            var exe = Path.Combine(NewTempDir("install"), "CamoryPDF.exe");
+            File.Copy(typeof(AppInfo).Assembly.Location, exe);
+            var productKey = UninstallKey + appInfo.ProductCode;
+            Registry.LocalMachine.CreateSubKey(productKey).SetValue("InstallLocation", Path.GetDirectoryName(exe));
+            try
+            {
+                appInfo.InitializeData();
+                Assert.Equal(AssemblyName.GetAssemblyName(exe).Version.ToString(), appInfo.ProductVersion);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(productKey);
+            }
+        }
+
+        [Fact]
+        public void UninstallerRemovesTheProductThroughMsiexecWithItsOwnOptions()
+        {
+            UseAppInfoWithoutWpf();
+            AppInfo.Instance.ProductCode = "{47A1E003-4182-4200-8B8E-DCADE2FAA596}";
+            var bin = NewTempDir("bin");
+            var output = Path.Combine(bin, "args.txt");
+            File.WriteAllText(Path.Combine(bin, "msiexec.exe"), $"#!/bin/sh\necho \"$@\" > \"{output}\"\n");
+            Chmod(Path.Combine(bin, "msiexec.exe"));
+            var path = Environment.GetEnvironmentVariable("PATH");
+            try
+            {
+                Environment.SetEnvironmentVariable("PATH", bin + ":" + path);
+                Uninstaller.Unstall(new UninstallContext());
+            }
+            finally
+            {
+                Environment.SetEnvironmentVariable("PATH", path);
+            }
+            Assert.Equal("/x {47A1E003-4182-4200-8B8E-DCADE2FAA596} /passive", File.ReadAllText(output).Trim());
+        }
+
+        [Fact]
         public void CommandArgsParsesAppLocation()
         {
             Assert.True(CommandArgs.TryParseFrom(new[] { "-l", @"C:\Program Files\CamoryPDF" }));

@@ -27,6 +27,8 @@ namespace Uninstall.Configs
             // Must follow SetApp_ProductCode_Version, because the view is looked up for the code
             // set there.
             Instance.RegistryView = RegistryHelper.GetRegistryView(Instance.ProductCode);
+            // Reads the installed exe under that code and view.
+            SetApp_Version();
         }
         private void SetApp_ProductName()
         {
@@ -84,11 +86,13 @@ namespace Uninstall.Configs
 
         /// <summary>
         /// Reads the assembly version of the main exe in the registered install folder. Returns
-        /// empty when that exe is missing.
+        /// empty when the product isn't registered or that exe is missing.
         /// </summary>
         private string GetApp_Version()
         {
             var productInfo = RegistryHelper.GetProductInfo(ProductCode, RegistryHive, RegistryView);
+            if (productInfo?.InstallLocation == null)
+                return string.Empty;
             var exeFile = Path.Combine(productInfo.InstallLocation, AppExeName);
             if (File.Exists(exeFile))
                 return AssemblyName.GetAssemblyName(exeFile)?.Version.ToString();
@@ -106,7 +110,7 @@ namespace Uninstall.Configs
             }
         }
         /// <summary>
-        /// Localized defaults apply until InitializeData overwrites name and code.
+        /// Localized defaults apply until InitializeData overwrites name, code and version.
         /// </summary>
         public string Publisher { get; set; } = CUI.GetLang("L_App_Publisher");
         public string ProductName { get; set; } = CUI.GetLang("L_App_ProductName");

@@ -1,4 +1,5 @@
 using System.Windows.Controls;
+using Uninstall.ViewModels;
 
 namespace Uninstall.Pages
 {
@@ -7,6 +8,9 @@ namespace Uninstall.Pages
         public GetDiscountsPage()
         {
             InitializeComponent();
+            // The claimed count ticks only while the offer is shown.
+            Loaded += (s, e) => (DataContext as GetDiscountsPageVm)?.StartClaimedCountTimer();
+            Unloaded += (s, e) => (DataContext as GetDiscountsPageVm)?.StopClaimedCountTimer();
         }
     }
 }

@@ -30,7 +30,19 @@ namespace Uninstall.UninstallActions
                     var baseName = Path.GetFileNameWithoutExtension(exeFile);
                     // Skips the uninstaller's own exe so this process is not killed.
                     if (string.Equals(baseName, AppInfo.Instance.UninstallFileNameWithoutExtension, StringComparison.OrdinalIgnoreCase)) continue;
-                    var processList = Process.GetProcessesByName(baseName).Where(p => string.Equals(p.MainModule.FileName, exeFile, StringComparison.OrdinalIgnoreCase));
+                    var processList = Process.GetProcessesByName(baseName).Where(p =>
+                    {
+                        // A same-named process that can't be inspected (another user's, another
+                        // bitness) isn't taken for one of the folder's.
+                        try
+                        {
+                            return string.Equals(p.MainModule.FileName, exeFile, StringComparison.OrdinalIgnoreCase);
+                        }
+                        catch (Exception)
+                        {
+                            return false;
+                        }
+                    });
                     foreach (var process in processList)
                     {
                         process.Kill();

@@ -11,7 +11,7 @@ namespace Uninstall.UninstallActions
         {
             // /passive shows progress without prompts. The product code depends on the
             // distribution channel.
-            var command = $"msiexec.exe /x {AppInfo.Instance.ProductCode} /passive /S";
+            var command = $"msiexec.exe /x {AppInfo.Instance.ProductCode} /passive";
             ProcessHelper.TryExecuteCommand(command, null, true);
         }
     }

@@ -109,7 +109,7 @@ namespace Uninstall.ViewModels
         /// The null check under the lock means repeated calls keep a single timer and a single Tick
         /// handler.
         /// </summary>
-        private void StartClaimedCountTimer()
+        public void StartClaimedCountTimer()
         {
             lock (this)
             {
@@ -143,7 +143,7 @@ namespace Uninstall.ViewModels
         /// The handler is detached and the field nulled so StartClaimedCountTimer can build a fresh
         /// timer.
         /// </summary>
-        private void StopClaimedCountTimer()
+        public void StopClaimedCountTimer()
         {
             lock (this)
             {
