@@ -250,9 +250,14 @@ namespace PdfPrint
                 _selectedPrinter = value;
                 RaisePropertyChanged("SelectedPrinter");
                 // Paper sizes and duplex depend on the printer, so both are rebuilt whenever the
-                // printer changes.
-                TryInitPaperSizeCollection(CurrentPrintItem?.Document);
-                TryInitDuplex(CurrentPrintItem?.Document);
+                // printer changes, from the document once it names the new printer.
+                var document = CurrentPrintItem?.Document;
+                if (document != null)
+                {
+                    document.PrinterSettings.PrinterName = value;
+                }
+                TryInitPaperSizeCollection(document);
+                TryInitDuplex(document);
             }
         }
 

@@ -558,15 +558,21 @@ namespace PdfPrint
         private void TryRenderPageImageAsync()
         {
             // The render itself runs on a thread-pool thread; each property change starts another
-            // render with no cancellation, so the last one to finish sets the preview.
+            // render with no cancellation. The renders take turns on the shared document, each
+            // reading the values current when it starts, so the last one to finish shows them.
             Application.Current.Dispatcher.Invoke(async () =>
             {
                 await Task.Run(() =>
                 {
-                    TryRenderPageImage();
+                    lock (_renderLock)
+                    {
+                        TryRenderPageImage();
+                    }
                 });
             });
         }
+
+        private readonly object _renderLock = new object();
 
         /// <summary>
         /// 尝试生成当前页预览图
