@@ -139,24 +139,30 @@ namespace PelroDor.Pdf
         [HandleProcessCorruptedStateExceptions]
         public static void FPDFInterForm_SetFormNotify(IntPtr interForm, FPDF_FORMFILLNOTIFY pNotify)
         {
-            // Any earlier registration for this interForm is dropped first, so each inter-form
-            // keeps at most one pinned notify item. Passing null unregisters it and installs a
-            // zero pointer.
-            PointerManager.Remove(interForm);
-
-            PointerManagerItem<FPDF_FORMFILLNOTIFY> item = null;
-            if (pNotify != null)
+            // Each inter-form keeps at most one pinned notify item. Under the engine lock, the
+            // engine gets the new pointer before the earlier item is released, so no callback runs
+            // through a freed block. Passing null unregisters it and installs a zero pointer.
+            using (var sync = Lock.SyncMT)
             {
-                item = new PointerManagerItem<FPDF_FORMFILLNOTIFY>(pNotify);
-                // Keyed by interForm so FPDFInterForm_GetFormNotify can find it and a later set
-                // can replace it.
-                item.Key = interForm;
-                PointerManager.Add(item);
-            }
+                PointerManagerItem<FPDF_FORMFILLNOTIFY> item = null;
+                if (pNotify != null)
+                {
+                    item = new PointerManagerItem<FPDF_FORMFILLNOTIFY>(pNotify);
+                    // Keyed by interForm so FPDFInterForm_GetFormNotify can find it and a later set
+                    // can replace it.
+                    item.Key = interForm;
+                }
 
-            // item[0] is the native pointer that PointerManagerItem exposes for the managed
-            // object. IntPtr.Zero clears the hook in the engine.
-            FPDFInterForm_SetFormNotify(interForm, item == null ? IntPtr.Zero : item[0]);
+                // item[0] is the native pointer that PointerManagerItem exposes for the managed
+                // object. IntPtr.Zero clears the hook in the engine.
+                FPDFInterForm_SetFormNotify(interForm, item == null ? IntPtr.Zero : item[0]);
+
+                // Add releases the earlier item under this key as it takes the new one.
+                if (item != null)
+                    PointerManager.Add(item);
+                else
+                    PointerManager.Remove(interForm);
+            }
         }
 
         /// <summary>

@@ -300,9 +300,10 @@ namespace PelroDor.Pdf.Net
                         Pdfium.FPDFTextObj_SetTextUnicode(Handle, value);
                     }
 
-                    // Clears the cache so the next read returns the text as stored natively, which
-                    // may differ from the value assigned.
+                    // Clears the caches so the next read returns the text as stored natively, which
+                    // may differ from the value assigned; the ANSI one held the old text too.
                     _textUnicode = null;
+                    _textAscii = null;
                 }
             }
         }
@@ -327,9 +328,9 @@ namespace PelroDor.Pdf.Net
                     Pdfium.FPDFTextObj_SetEmpty(Handle);
                 else
                     Pdfium.FPDFTextObj_SetText(Handle, value, PdfCommon.DefaultAnsiEncoding);
-                // Cache is cleared for the same reason as in TextUnicode; the two caches are
-                // independent, so writing one leaves the other's cached value unchanged.
+                // Both caches are cleared for the same reason as in TextUnicode.
                 _textAscii = null;
+                _textUnicode = null;
             }
         }
 
