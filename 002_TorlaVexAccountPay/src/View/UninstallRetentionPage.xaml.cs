@@ -18,6 +18,7 @@ namespace TorlaVex.AccountPay.View
         public UninstallRetentionPage()
         {
             InitializeComponent();
+            Closed += (s, e) => (DataContext as ViewModel.UninstallRetentionVm)?.StopCountdown();
         }
 
         private void Image_MouseEnter(object sender, MouseEventArgs e)

@@ -17,8 +17,8 @@ namespace TorlaVex.AccountPay.ViewModel;
 public class UninstallRetentionVm : GoodsWindowVm
 {
     /// <summary>
-    /// The timer is static and shared by every instance. Each construction adds another Tick
-    /// handler and none is ever removed, so earlier instances keep receiving ticks.
+    /// The timer is static and shared by every instance. Each construction adds a Tick handler,
+    /// which StopCountdown removes when the window closes.
     /// </summary>
     public UninstallRetentionVm()
     {
@@ -174,6 +174,16 @@ public class UninstallRetentionVm : GoodsWindowVm
         {
             this.SetValue(ref _fourthNum, value);
         }
+    }
+
+    /// <summary>
+    /// The window calls this when it closes, so the timer lets go of this view model; the offer is
+    /// modal, so no other one is counting down then.
+    /// </summary>
+    public void StopCountdown()
+    {
+        _dispatcherTimer.Tick -= DispatcherTimer_Tick;
+        _dispatcherTimer.Stop();
     }
 
     private void DispatcherTimer_Tick(object? sender, EventArgs e)
