@@ -57,6 +57,10 @@ namespace PdfTabPlug.Windows
             }
             _checking = true;
             if (await InvokeProcessPasswordHandler()) {
+                // Cancel may have closed the window while the handler ran.
+                if (!IsVisible) {
+                    return;
+                }
                 // This is the only path that makes ShowDialog return true.
                 DialogResult = true;
                 Close();
