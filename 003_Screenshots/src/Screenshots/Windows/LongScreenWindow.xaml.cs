@@ -9,6 +9,7 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using Screenshots.Converts;
+using Screenshots.Tools;
 using Screenshots.Tools.Helper;
 
 namespace Screenshots.Windows
@@ -406,9 +407,7 @@ namespace Screenshots.Windows
                         y += part.PixelHeight;
                     }
                 }
-                var stacked = new RenderTargetBitmap(imageList.Max(p => p.PixelWidth), (int)y, 96, 96, PixelFormats.Pbgra32);
-                stacked.Render(drawingVisual);
-                image = stacked;
+                image = drawingVisual.GenerateImage(imageList.Max(p => p.PixelWidth), (int)y);
             }
 
             var saveFileDialog = new Microsoft.Win32.SaveFileDialog();
