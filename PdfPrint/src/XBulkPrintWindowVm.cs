@@ -494,7 +494,7 @@ namespace PdfPrint
                         // here also sets CurrentFontFamily, which schedules a render the first
                         // time the list is bound. The named family is preferred, otherwise the
                         // first installed one.
-                        CurrentFontFamily = _fontFamilies.FirstOrDefault((System.Drawing.FontFamily p) => p.Name == "微软雅黑");
+                        CurrentFontFamily = _fontFamilies.FirstOrDefault(p => p.Name == "微软雅黑");
                         if (CurrentFontFamily == null)
                         {
                             CurrentFontFamily = _fontFamilies.FirstOrDefault();
@@ -887,7 +887,7 @@ namespace PdfPrint
                 {
                     // Keeps the document's own printer when it is installed. Otherwise the first
                     // printer is used.
-                    SelectedPrinter = PrinterCollection.FirstOrDefault((string p) => p == _defaultPrinter);
+                    SelectedPrinter = PrinterCollection.FirstOrDefault(p => p == _defaultPrinter);
                 }
                 if (SelectedPrinter == null)
                 {
@@ -919,7 +919,7 @@ namespace PdfPrint
                     // Matched by Kind because the list is rebuilt for each printer, so earlier
                     // PaperSize instances are not in it.
                     SelectedPaperSize =
-                        PaperSizeCollection.FirstOrDefault((PaperSize p) => p.Kind == _defaultPaperSize.Kind);
+                        PaperSizeCollection.FirstOrDefault(p => p.Kind == _defaultPaperSize.Kind);
                 }
                 if (SelectedPaperSize == null)
                 {
@@ -944,7 +944,7 @@ namespace PdfPrint
             CanDuplex = true;
             // Preselects the printer's current duplex mode, or Simplex (the first item) when it is
             // not in the list.
-            SelectedDuplex = DuplexCollection.FirstOrDefault((DuplexItem p) => p.Value == document.PrinterSettings.Duplex);
+            SelectedDuplex = DuplexCollection.FirstOrDefault(p => p.Value == document.PrinterSettings.Duplex);
             if (SelectedDuplex == null)
             {
                 SelectedDuplex = DuplexCollection.FirstOrDefault();
