@@ -14,7 +14,6 @@ using Torlavex.UI;
 using System.Windows.Threading;
 using Torlavex.UI.Widget;
 using System.Windows;
-using System.Windows.Threading;
 using Torlavex.AppBase.Common;
 
 namespace TorlaVex.AccountPay
