@@ -110,7 +110,7 @@ namespace TorlaVex.AccountPay
                     {
                         // owener is matched against Window.Name (x:Name), and the first match
                         // wins.
-                        var window = Application.Current.Windows.OfType<System.Windows.Window>().FirstOrDefault(w => w.Name == owener); ;
+                        var window = Application.Current.Windows.OfType<System.Windows.Window>().FirstOrDefault(w => w.Name == owener);
                         if (window != null)
                         {
                             //微软商店
