@@ -211,12 +211,12 @@ namespace TorlaVex.AccountPay
                 AnalysisReportHelper.ReportLoadPage("Vip限制窗", source);
                 Application.Current.Dispatcher?.Invoke(() =>
                 {
-                    var control = (DialogExtension.Initialize<PopUpPromptViewModel>(Dialog.Show<PopUpPromptUserControl>(OwnerWindow), v =>
+                    var control = DialogExtension.Initialize<PopUpPromptViewModel>(Dialog.Show<PopUpPromptUserControl>(OwnerWindow), v =>
                     {
                         v.VipReason = reason;
                         v.OpenVipSource = source;
                         v.OwnerWindow = OwnerWindow;
-                    }));
+                    });
                     // Not awaited: the method returns while the dialog is still open, and its
                     // result is discarded.
                     control.GetResultAsync<bool>();
