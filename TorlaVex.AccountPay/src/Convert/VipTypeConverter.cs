@@ -16,8 +16,7 @@ public class VipTypeConverter : IValueConverter
     {
         if (value != null)
         {
-            var t = (VipType)value;
-            switch (t)
+            switch ((VipType)value)
             {
                 case VipType.Forever:
                     return LanguageHelper.GetValue("VIPpermanent");

@@ -15,8 +15,7 @@ public static class FileDownloadHelper
         using var http = new HttpClient();
         using var res = await http.GetAsync(url);
         var json = await res.Content.ReadAsStringAsync();
-        var resObj = JsonConvert.DeserializeObject<T>(json)!;
-        return resObj;
+        return JsonConvert.DeserializeObject<T>(json)!;
     }
     public static T GetJsonData<T>(string url)
     {

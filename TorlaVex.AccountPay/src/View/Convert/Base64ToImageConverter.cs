@@ -24,8 +24,7 @@ namespace TorlaVex.AccountPay.View.Convert
         public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
         {
             // The bound value must be a boolean; null or any other type throws here.
-            bool status = (bool)value;
-            if (status)
+            if ((bool)value)
             {
                 // Store and Windows 7 channels show the bundled default header, even when signed
                 // in.
