@@ -195,10 +195,10 @@ public class VipProductsViewModel : GoodsWindowVm
     /// <summary>
     /// 处理会员类型价格设置
     /// </summary>
-    /// <param name="array"></param>
-    protected virtual void UpdateGoods(GoodsInfo[] array)
+    /// <param name="goodsInfos"></param>
+    protected virtual void UpdateGoods(GoodsInfo[] goodsInfos)
     {
-        foreach (var goods in array)
+        foreach (var goods in goodsInfos)
         {
             switch (goods.VipType)
             {
