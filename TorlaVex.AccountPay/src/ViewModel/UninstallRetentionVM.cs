@@ -186,7 +186,7 @@ public class UninstallRetentionVm : GoodsWindowVm
         _dispatcherTimer.Stop();
     }
 
-    private void DispatcherTimer_Tick(object? sender, EventArgs e)
+    private void DispatcherTimer_Tick(object sender, EventArgs e)
     {
         CaculateTime();
     }

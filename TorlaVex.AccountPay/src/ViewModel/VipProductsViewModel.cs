@@ -281,7 +281,7 @@ public class VipProductsViewModel : GoodsWindowVm
         }
     }
 
-    private void DispatcherTimer_Tick(object? sender, EventArgs e)
+    private void DispatcherTimer_Tick(object sender, EventArgs e)
     {
         CaculateTime();
     }
