@@ -10,7 +10,7 @@ namespace TorlaVex.AccountPay.View
     {
         public PopUpPromptUserControl()
         {
-            // Builds the control from its XAML, which declares only an empty Grid.
+            // Builds the control from its XAML.
             InitializeComponent();
         }
 

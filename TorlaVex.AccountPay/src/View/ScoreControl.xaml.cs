@@ -14,7 +14,7 @@ namespace TorlaVex.AccountPay.View
     {
         public ScoreControl()
         {
-            // Builds the control from its XAML, which holds only an empty Grid.
+            // Builds the control from its XAML.
             InitializeComponent();
         }
     }
