@@ -213,8 +213,8 @@ namespace ScreenshotTranslation.Tools
         private static CreateDocTranslationModel CreateModel(string filepath, string from, string to)
         {
             CreateDocTranslationModel model = new CreateDocTranslationModel();
-            model.From = from.ToString().ToLower();
-            model.To = to.ToString().ToLower();
+            model.From = from.ToLower();
+            model.To = to.ToLower();
             model.Input = new NewInputInfo();
             model.Output = new NewOutputInfo();
 
