@@ -39,11 +39,11 @@ namespace CytaNia
         protected override bool CanShowMenu()
         {
             // Get the count of selected files
-            int ass = SelectedItemPaths.Count();
+            int selectedCount = SelectedItemPaths.Count();
 
             // Only a single existing .lnk file hides the menu. Multiple selections, folders and
             // other files always pass, and CreateMenu then decides whether anything is shown.
-            if (ass == 1)
+            if (selectedCount == 1)
             {
                 string filename = SelectedItemPaths.First();
                 if (File.Exists(filename))
@@ -942,15 +942,15 @@ namespace CytaNia
                         // list, so a Latin-letter product name matches whatever its casing is in
                         // the registry. Names without letters that have case are unaffected by
                         // either conversion.
-                        string trimedName = name.ToLower();
-                        if (productName.Contains(trimedName))
+                        string casedName = name.ToLower();
+                        if (productName.Contains(casedName))
                         {
                             // OpenSubKey returns null if the key disappears or cannot be read
                             // between listing and opening. The using block disposes each key
                             // before the next iteration.
-                            using (RegistryKey mindKey = softwareKey.OpenSubKey(name))
+                            using (RegistryKey productKey = softwareKey.OpenSubKey(name))
                             {
-                                retPath = mindKey.GetValue("Path") as string;
+                                retPath = productKey.GetValue("Path") as string;
                                 // This continue moves on to the next subkey. It does not stop the
                                 // search, and the later check in the caller decides whether the
                                 // result is usable.
@@ -960,12 +960,12 @@ namespace CytaNia
                                 break;
                             }
                         }
-                        trimedName = name.ToUpper();
-                        if (productName.Contains(trimedName))
+                        casedName = name.ToUpper();
+                        if (productName.Contains(casedName))
                         {
-                            using (RegistryKey mindKey = softwareKey.OpenSubKey(name))
+                            using (RegistryKey productKey = softwareKey.OpenSubKey(name))
                             {
-                                retPath = mindKey.GetValue("Path") as string;
+                                retPath = productKey.GetValue("Path") as string;
                                 if (string.IsNullOrWhiteSpace(retPath)) continue;
 
                                 if (!File.Exists(Path.Combine(retPath, $"{EdittorExeName}.exe"))) continue;
