@@ -104,7 +104,6 @@ namespace CytaNia
             var popupMenu = new ContextMenuStrip();
             var fileEditorItem = new ToolStripMenuItem();
             var pdf2OtherItem = new ToolStripMenuItem();
-            var pdf2WordItem = new ToolStripMenuItem();
             // An empty selection returns an empty strip here, not null, before any extension is
             // read.
             if (SelectedItemPaths.Count() <= 0) { return popupMenu; }
