@@ -108,10 +108,8 @@ namespace CytaNia
             // read.
             if (SelectedItemPaths.Count() <= 0) { return popupMenu; }
             List<string> fileExtensions = new List<string>();
-            // The loop variable named Path hides System.IO.Path, which is why the call is fully
-            // qualified.
-            foreach (string Path in SelectedItemPaths)
-                fileExtensions.Add(System.IO.Path.GetExtension(Path).ToLower());
+            foreach (string path in SelectedItemPaths)
+                fileExtensions.Add(Path.GetExtension(path).ToLower());
             // The edit entry appears only when every selected file is a .pdf, .caj or .ofd. The
             // label uses the first file's extension, so a mixed .pdf and .caj selection is
             // labelled PDF.
