@@ -159,12 +159,12 @@ namespace PdfTabPlug
             // the fit marker pick a fit mode. Any other value takes its first run of digits as a
             // percentage, so "150%" gives 150. Parse failures leave the default zoom. These
             // assignments also trigger the usage reports their setters send.
-            var Scale = AppRuntime.Default.Settings.Scale;
-            var SetType = AppRuntime.Default.Settings.SetType;
+            var scale = AppRuntime.Default.Settings.Scale;
+            var setType = AppRuntime.Default.Settings.SetType;
 
-            if (!string.IsNullOrEmpty(Scale))
+            if (!string.IsNullOrEmpty(scale))
             {
-                switch (SetType)
+                switch (setType)
                 {
                     case "单页":
                         ViewModel=ViewModes.SinglePage;
@@ -176,11 +176,11 @@ namespace PdfTabPlug
                         break;
                 }
             }
-            if (!string.IsNullOrEmpty(Scale))
+            if (!string.IsNullOrEmpty(scale))
             {
-                if (Scale.Contains("自适应"))
+                if (scale.Contains("自适应"))
                 {
-                    switch (Scale)
+                    switch (scale)
                     {
                         case "自适应宽高":
                             SizeModel = SizeModes.FitPageSize;
@@ -192,11 +192,11 @@ namespace PdfTabPlug
                             break;
                     }
                 }
-                else if(!string.IsNullOrWhiteSpace(Scale))
+                else if(!string.IsNullOrWhiteSpace(scale))
                 {
                     try
                     {
-                        SetCustomZoomValue(int.Parse(Regex.Match(Scale, @"\d+").Value));
+                        SetCustomZoomValue(int.Parse(Regex.Match(scale, @"\d+").Value));
                     }
                     catch 
                     {}
@@ -2147,9 +2147,9 @@ namespace PdfTabPlug
             Screenshot(ScreenshotType.All, ScreenshotUsage.TextTranslation);
         }
 
-        private void ConfirmScreenshotEvent(BitmapSource source, ScreenshotUsage _screenshotUsage)
+        private void ConfirmScreenshotEvent(BitmapSource source, ScreenshotUsage usage)
         {
-            switch (_screenshotUsage)
+            switch (usage)
             {
                 case ScreenshotUsage.Contrast:
                     break;
