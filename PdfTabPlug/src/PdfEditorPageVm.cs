@@ -1931,7 +1931,7 @@ namespace PdfTabPlug
 
                 if (newValue != null)
                 {
-                    var val = (float)newValue.Value;
+                    var val = newValue.Value;
                     string strVal = val.ToString();
                     if (strVal.Contains('.') && strVal.Split('.')[1].Length > 1)
                     {
@@ -2169,13 +2169,10 @@ namespace PdfTabPlug
                 // When the OCR window is open, it is hidden and the capture starts 250 ms later on
                 // the UI context so the window is not in the shot. The delayed start also requires
                 // more than one second since _lastTime.
-                Window window = null;
                 var winOcr = Application.Current.Windows.OfType<Window>().FirstOrDefault(w => w.Name == "OcrTranslationWin");
                 if (winOcr != null)
                 {
-                    window = Application.Current.Windows.OfType<Window>().FirstOrDefault(w => w.Name == "OcrTranslationWin");
-
-                    window.Hide();
+                    winOcr.Hide();
                     await Task.Delay(TimeSpan.FromMilliseconds(250)).ContinueWith((_) =>
                    {
                        if (DateTime.Now.Subtract(_lastTime) > new TimeSpan(0, 0, 1))
