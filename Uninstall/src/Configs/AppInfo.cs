@@ -23,8 +23,8 @@ namespace Uninstall.Configs
         public void InitializeData()
         {
             SetApp_ProductName();
-            SetApp_ProductCode_Version();
-            // Must follow SetApp_ProductCode_Version, because the view is looked up for the code
+            SetApp_ProductCode();
+            // Must follow SetApp_ProductCode, because the view is looked up for the code
             // set there.
             Instance.RegistryView = RegistryHelper.GetRegistryView(Instance.ProductCode);
             // Reads the installed exe under that code and view.
@@ -45,7 +45,7 @@ namespace Uninstall.Configs
             }
         }
 
-        private void SetApp_ProductCode_Version()
+        private void SetApp_ProductCode()
         {
             // Each channel ships its own MSI product code, and the uninstaller passes it to
             // msiexec. A new channel needs its own case here.
