@@ -51,15 +51,15 @@ namespace Uninstall.ViewModels
             this.ClaimedCount = TempConfig.Instance.ClaimedCount + new Random().Next(10, 200);
             TempConfig.Instance.ClaimedCount = ClaimedCount;
             this.StartClaimedCountTimer();
-            // SetUninstallDynamic always returns 9, the same value as the field default.
-            Price = this.SetUninstallDynamic();
+            // GetUninstallDynamicPrice always returns 9, the same value as the field default.
+            Price = this.GetUninstallDynamicPrice();
 
 
         }
 
 
 
-        public double SetUninstallDynamic()
+        public double GetUninstallDynamicPrice()
         {
             return 9;
         }
