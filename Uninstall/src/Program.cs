@@ -20,10 +20,10 @@ namespace Uninstall
                 return;
             }
 
-            var v = new SingleInstanceAppWrapper();
+            var singleInstanceApp = new SingleInstanceAppWrapper();
 
-            v.Startup += SingleInstanceApp_Startup;
-            v.Run(args);
+            singleInstanceApp.Startup += SingleInstanceApp_Startup;
+            singleInstanceApp.Run(args);
 
             // _app stays null when Startup never ran in this process, so the executable directory
             // is deleted here; otherwise App.OnExit does it.
