@@ -33,7 +33,7 @@ namespace Uninstall
             }
         }
 
-        private static void SingleInstanceApp_Startup(object sender, Microsoft.VisualBasic.ApplicationServices.StartupEventArgs? e)
+        private static void SingleInstanceApp_Startup(object sender, Microsoft.VisualBasic.ApplicationServices.StartupEventArgs e)
         {
             _app = new App();
 

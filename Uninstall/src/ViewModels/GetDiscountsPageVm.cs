@@ -163,7 +163,7 @@ namespace Uninstall.ViewModels
             return TimeSpan.FromSeconds(seconds);
         }
 
-        private void ClaimedCountTimer_Tick(object? sender, EventArgs e)
+        private void ClaimedCountTimer_Tick(object sender, EventArgs e)
         {
             // The timer is re-armed first, then the count rises by 1 or 2 and is saved.
             this.ResetClaimedCountTimer();
