@@ -20,12 +20,6 @@ namespace Uninstall
 
         public void Install()
         {
-            try
-            {
-            }
-            catch
-            {
-            }
         }
 
         /// <summary>

@@ -82,7 +82,7 @@ namespace Uninstall.ViewModels
             GetListBoxSource();
 
             SendReportCMD = new RelayCommand(SendReportCMDAction);
-            SendReportInstallCMD = new RelayCommand(SendReportInstallCMDAction); ;
+            SendReportInstallCMD = new RelayCommand(SendReportInstallCMDAction);
         }
         /// <summary>
         /// Cancel path. CloseAction must be assigned before either command runs, since it is

@@ -39,16 +39,6 @@ namespace Uninstall.ViewModels
 
         public virtual void Uninstall()
         {
-            try
-            {
-
-            }
-            catch (Exception)
-            {
-
-            }
-
-
             // Starts the uninstall directly, without the reasons dialog.
             UninstallProgressVm.Instance.Uninstall();
         }
