@@ -1,5 +1,5 @@
-// Namespaces that Pdfium.5.cs names only in using lines; each holds one marker type so that those
-// lines compile.
+// Namespaces that Pdfium.PatternsAndShadings.cs names only in using lines; each holds one marker
+// type so that those lines compile.
 namespace PelroDor.Pdf.EmbedLoader
 {
     internal static class NamespaceMarker
