@@ -677,7 +677,7 @@ namespace PelroDor.Pdf
 					// exceeds one unit and no space precedes it, so adjacent words are not run
 					// together.
 					if (diffSpaces > 0)
-						chars.AddRange(new string(' ', (int)diffSpaces));
+						chars.AddRange(new string(' ', diffSpaces));
 					else if (diff > 1.0 && spaceCount == 0)
 						chars.Add(' ');
 				}

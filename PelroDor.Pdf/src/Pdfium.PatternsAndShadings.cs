@@ -438,7 +438,7 @@ namespace PelroDor.Pdf
                 {
                     // A negative value from the engine means failure, and the engine's last error
                     // is raised rather than cast to ColorTypes.
-                    int result = (int)FPDFShadingPattern_GetColorSpace_native(shadding_pattern);
+                    int result = FPDFShadingPattern_GetColorSpace_native(shadding_pattern);
                     if (result < 0)
                         throw ProcessLastError();
                     return (ColorTypes)result;
@@ -1046,10 +1046,10 @@ namespace PelroDor.Pdf
                     IntPtr ret = IntPtr.Zero;
                     // First pass with a null array returns the count; the same ret is passed by
                     // ref to both calls.
-                    int n = (int)FPDFTOOLS_GetAnnotsWithoutAP_native(page, ref ret, null);
+                    int n = FPDFTOOLS_GetAnnotsWithoutAP_native(page, ref ret, null);
                     var references = new uint[n];
                     // A count that differs between the two passes raises the engine's last error.
-                    if (n != (int)FPDFTOOLS_GetAnnotsWithoutAP_native(page, ref ret, references)) throw ProcessLastError();
+                    if (n != FPDFTOOLS_GetAnnotsWithoutAP_native(page, ref ret, references)) throw ProcessLastError();
                     // An empty result comes back as null, not as an empty array.
                     return n == 0 ? null : references;
                 }
