@@ -723,9 +723,9 @@ namespace PelroDor.Pdf
             using (Lock.SyncMT)
                 try
                 {
-                    var width = 0.0f;
-                    FPDFPageObj_GetMiterLimit_native(page_obj, out width);
-                    return width;
+                    var miterLimit = 0.0f;
+                    FPDFPageObj_GetMiterLimit_native(page_obj, out miterLimit);
+                    return miterLimit;
                 }
                 catch (AccessViolationException ex)
                 {
@@ -753,9 +753,9 @@ namespace PelroDor.Pdf
             using (Lock.SyncMT)
                 try
                 {
-                    var width = 0.0f;
-                    FPDFPageObj_GetDashPhase_native(page_obj, out width);
-                    return width;
+                    var dashPhase = 0.0f;
+                    FPDFPageObj_GetDashPhase_native(page_obj, out dashPhase);
+                    return dashPhase;
                 }
                 catch (AccessViolationException ex)
                 {
@@ -885,9 +885,9 @@ namespace PelroDor.Pdf
             using (Lock.SyncMT)
                 try
                 {
-                    var width = 0.0f;
-                    FPDFPageObj_GetFlatness_native(page_obj, out width);
-                    return width;
+                    var flatness = 0.0f;
+                    FPDFPageObj_GetFlatness_native(page_obj, out flatness);
+                    return flatness;
                 }
                 catch (AccessViolationException ex)
                 {
@@ -915,9 +915,9 @@ namespace PelroDor.Pdf
             using (Lock.SyncMT)
                 try
                 {
-                    var width = 0.0f;
-                    FPDFPageObj_GetSmoothness_native(page_obj, out width);
-                    return width;
+                    var smoothness = 0.0f;
+                    FPDFPageObj_GetSmoothness_native(page_obj, out smoothness);
+                    return smoothness;
                 }
                 catch (AccessViolationException ex)
                 {

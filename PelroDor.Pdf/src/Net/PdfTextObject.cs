@@ -355,8 +355,8 @@ namespace PelroDor.Pdf.Net
             set { Pdfium.FPDFPageObj_SetTextKnockoutFlag(Handle, value); }
         }
 
-        internal PdfTextObject(IntPtr pathHandle)
-            : base(pathHandle)
+        internal PdfTextObject(IntPtr handle)
+            : base(handle)
         { }
 
         /// <summary>
