@@ -810,15 +810,13 @@ namespace PelroDor.Pdf
             {
                 try
                 {
-                    var bufferLen = 0;
-                    byte[] sb = null;
                     // The first call passes a null buffer and length 0 to get the size needed for
                     // the name. That size includes any terminating zero bytes.
-                    var nameLen = FPDFPageObj_GetMarkName_native(page_object, index, sb, 0);
+                    var nameLen = FPDFPageObj_GetMarkName_native(page_object, index, null, 0);
                     // If the reported length is 0, the buffer is empty and an empty string is
                     // returned.
                     byte[] buffer = new byte[nameLen];
-                    bufferLen = FPDFPageObj_GetMarkName_native(page_object, index, buffer, nameLen);
+                    FPDFPageObj_GetMarkName_native(page_object, index, buffer, nameLen);
                     // The name is decoded with DefaultAnsiEncoding. Trailing and leading zero
                     // bytes, such as the terminator, are trimmed. For example, a 4-byte buffer
                     // holding "Tag" and a zero byte yields "Tag".

@@ -181,7 +181,6 @@ namespace PelroDor.Pdf
 				try
 				{
 					byte[] bBuffer = null;
-					int returnCode = 0;
 					// A first call with a null buffer and zero count only asks for the URL length
 					// in characters. If that length is zero or less, the result is an empty string
 					// and no second call is made.
@@ -190,7 +189,7 @@ namespace PelroDor.Pdf
 					// The buffer holds UTF-16 text, so it needs two bytes per character plus two
 					// for a terminator. For example, a length of 20 gives 42 bytes.
 					bBuffer = new byte[length * 2 + 2];
-					returnCode = FPDFLink_GetURL_native(link_page, link_index, bBuffer, length);
+					FPDFLink_GetURL_native(link_page, link_index, bBuffer, length);
 					// Any unused bytes after the text decode as NUL characters, and the Trim on
 					// the next line strips them.
 					string url = Encoding.Unicode.GetString(bBuffer);
