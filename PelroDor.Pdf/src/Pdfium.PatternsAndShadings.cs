@@ -321,11 +321,11 @@ namespace PelroDor.Pdf
         }
 
         [HandleProcessCorruptedStateExceptions]
-        public static void FPDFShadingObj_SetMatrix(IntPtr path_obj, FS_MATRIX matrix)
+        public static void FPDFShadingObj_SetMatrix(IntPtr shading_obj, FS_MATRIX matrix)
         {
             // Null is rejected here, before the lock is taken or the engine is called.
             if (matrix == null) throw new ArgumentNullException(nameof(matrix));
-            FPDFShadingObj_SetMatrix(path_obj, matrix.a, matrix.b, matrix.c, matrix.d, matrix.e, matrix.f);
+            FPDFShadingObj_SetMatrix(shading_obj, matrix.a, matrix.b, matrix.c, matrix.d, matrix.e, matrix.f);
         }
 
 
