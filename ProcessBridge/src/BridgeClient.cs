@@ -109,9 +109,7 @@ namespace ProcessBridge
             // "." means the local machine; Address must be set before connecting because it is the
             // pipe name.
             var stream = new NamedPipeClientStream(".", Address, PipeDirection.InOut, PipeOptions.Asynchronous);
-            var c = new ClientItem(stream);
-
-            return c;
+            return new ClientItem(stream);
         }
 
         private void StartReceiveMessageLoop()

@@ -107,9 +107,7 @@ namespace ProcessBridge
             // exist.
             var stream = new NamedPipeServerStream(Address, PipeDirection.InOut, MaxClients, PipeTransmissionMode.Byte, PipeOptions.Asynchronous);
 
-            var server = new ServerItem(stream);
-
-            return server;
+            return new ServerItem(stream);
         }
 
         private void WaitNewClientLoop()
